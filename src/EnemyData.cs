@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EnemyData
+{
+	public bool warStarted;
+
+	public UserData enemyUser;
+}

@@ -1,0 +1,142 @@
+// The host: does Unity's part for the game. It builds the scene's root objects, starts the server
+// stand-in on the client's apiUrl, and carries out the commands read from standard input.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+public static class Host
+{
+	/// Builds the scene that Unity's scene file would hold, on a fresh engine.
+	public static void Start()
+	{
+		GameServer.Server.Start(Config.instance.GetString("apiUrl", ""));
+		Engine.Reset();
+		PersistenceCached.ClearCache();
+		ApiManager.NumPendingRequests = 0;
+
+		GameObject app = new GameObject("App");
+		Prefab.NewComponent<Locale>("Locale", app.transform);
+		app.AddComponent<App>();
+
+		Prefab.NewComponent<RegisteredGameobjects>("ScenarioRoot", null).registeredName = RegisteredGameObjectNames.ScenarioRootTransform;
+
+		GameObject uiRoot = new GameObject("UI Root");
+		Prefab.NewComponent<RegisteredGameobjects>("TopResourcesUI", uiRoot.transform).registeredName = RegisteredGameObjectNames.TopResourcesUI;
+		GameObject devMode = Prefab.NewGameObject("DevModeIndicator", uiRoot.transform);
+		devMode.AddComponent<UILabel>().text = "Development Mode";
+		devMode.AddComponent<DevModeIndicator>();
+	}
+
+	/// Carries out one command line; returns what it prints.
+	public static string Command(string line)
+	{
+		int comment = line.IndexOf('#');
+		if (comment >= 0)
+		{
+			line = line.Substring(0, comment);
+		}
+		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return "";
+		}
+		switch (words[0])
+		{
+			case "frames":
+				Engine.Run(int.Parse(words[1]));
+				return "";
+			case "wait":
+				Engine.RunSeconds(float.Parse(words[1], CultureInfo.InvariantCulture));
+				return "";
+			case "click":
+				return Click(words[1]);
+			case "press":
+				GameObject pressed = FindClickable(words[1]);
+				if (pressed == null)
+				{
+					return "nothing to press named " + words[1] + "\n";
+				}
+				pressed.SendMessage("OnPress", true);
+				Engine.RunSeconds(float.Parse(words[2], CultureInfo.InvariantCulture));
+				pressed.SendMessage("OnPress", false);
+				return "";
+			case "show":
+				return Show();
+			default:
+				return "unknown command: " + words[0] + "\n";
+		}
+	}
+
+	static string Click(string name)
+	{
+		GameObject target = FindClickable(name);
+		if (target == null)
+		{
+			return "nothing to click named " + name + "\n";
+		}
+		target.SendMessage("OnClick");
+		return "";
+	}
+
+	/// The first active object of that name (or path ending a/b) whose collider is enabled.
+	public static GameObject FindClickable(string name)
+	{
+		foreach (GameObject root in Engine.rootObjects)
+		{
+			foreach (Collider collider in root.GetComponentsInChildren<Collider>(false))
+			{
+				if (collider.enabled && PathEndsWith(collider.transform, name))
+				{
+					return collider.gameObject;
+				}
+			}
+		}
+		return null;
+	}
+
+	static bool PathEndsWith(Transform t, string path)
+	{
+		string[] parts = path.Split('/');
+		for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+		{
+			if (t == null || t.name != parts[i])
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
+	/// The text view: every visible label's text and sprite's name, indented by depth.
+	public static string Show()
+	{
+		StringBuilder text = new StringBuilder();
+		foreach (GameObject root in Engine.rootObjects)
+		{
+			ShowTree(root.transform, 0, text);
+		}
+		return text.ToString();
+	}
+
+	static void ShowTree(Transform t, int depth, StringBuilder text)
+	{
+		if (!t.gameObject.activeSelf)
+		{
+			return;
+		}
+		foreach (UIWidget widget in t.GetComponents<UIWidget>())
+		{
+			string shown = widget is UILabel ? "\"" + ((UILabel)widget).text + "\"" : widget is UISprite ? "[" + ((UISprite)widget).spriteName + "]" : null;
+			if (widget.enabled && shown != null)
+			{
+				text.Append(new string(' ', depth * 2)).Append(t.name).Append(": ").Append(shown).Append('\n');
+			}
+		}
+		foreach (Transform child in t)
+		{
+			ShowTree(child, depth + 1, text);
+		}
+	}
+}

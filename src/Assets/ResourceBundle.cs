@@ -1,0 +1,6 @@
+[System.Serializable]
+public class ResourceBundle : ResourceBundleBase
+{
+	public ResourceBase resource;
+	public float variance;
+}

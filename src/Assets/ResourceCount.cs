@@ -1,0 +1,7 @@
+public enum ResourceCount
+{
+	Available,
+	Placed,
+	Crafting,
+	TotalOwned
+}

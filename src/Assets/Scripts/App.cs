@@ -1,0 +1,43 @@
+using UnityEngine;
+
+// The game's root object: on start it loads the configuration from the server.
+public class App : MonoBehaviour
+{
+	public static App instance;
+	public static bool developmentMode = Config.instance.GetString("developmentMode", "false") == "true";
+
+	// the platform the game runs as; its lower case keys the config's iap lists
+	public string Platfom
+	{
+		get { return Config.instance.GetString("platform", "Standalone"); }
+	}
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	void Start()
+	{
+		ConfigApi configApi = new ConfigApi();
+		configApi.callback = OnConfigLoaded;
+		configApi.GetConfig();
+	}
+
+	void OnConfigLoaded(ApiResponse response)
+	{
+		if (!response.success)
+		{
+			Debug.LogError("Unable to load the config from the server: " + response.error);
+			return;
+		}
+
+		if (!GameConfigFactory.LoadConfigJson(response.dataString))
+		{
+			Debug.LogError("The config from the server was refused");
+			return;
+		}
+
+		Debug.Log("Config loaded");
+	}
+}

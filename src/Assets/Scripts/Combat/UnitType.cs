@@ -1,0 +1,7 @@
+public enum UnitType
+{
+	Footman,
+	ArcherTower,
+	Farm,
+	Castle
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class UpgradeCurve
+{
+	public double constant;
+	public double linearConst;
+	public float[] manualValue;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CraftList : MonoBehaviour
+{
+	public Craft[] crafts = new Craft[0];
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CraftQueue : MonoBehaviour
+{
+	public double currentTimeRemaining;
+}

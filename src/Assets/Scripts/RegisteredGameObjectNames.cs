@@ -1,0 +1,5 @@
+public enum RegisteredGameObjectNames
+{
+	ScenarioRootTransform,
+	TopResourcesUI
+}

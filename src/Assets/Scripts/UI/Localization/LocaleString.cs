@@ -1,0 +1,6 @@
+[System.Serializable]
+public class LocaleString
+{
+	public string name;
+	public string text;
+}

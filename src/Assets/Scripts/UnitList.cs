@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UnitList : MonoBehaviour
+{
+	public RtsUnit[] unitList = new RtsUnit[0];
+}

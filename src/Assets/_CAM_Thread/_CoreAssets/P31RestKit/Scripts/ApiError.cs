@@ -1,0 +1,7 @@
+public enum ApiError
+{
+	None,
+	// the request got no answer
+	Timeout,
+	ServerError
+}

@@ -1,0 +1,6 @@
+public class ApiResponse
+{
+	public bool success;
+	public ApiError error;
+	public string dataString;
+}

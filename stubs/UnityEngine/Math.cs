@@ -1,0 +1,123 @@
+// Stand-in for Unity's value types and math helpers: Vector3, Color, Mathf.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Vector3
+	{
+		public float x;
+		public float y;
+		public float z;
+
+		public Vector3(float x, float y, float z)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+
+		public Vector3(float x, float y) : this(x, y, 0)
+		{
+		}
+
+		public static Vector3 zero
+		{
+			get { return new Vector3(0, 0, 0); }
+		}
+
+		public static Vector3 one
+		{
+			get { return new Vector3(1, 1, 1); }
+		}
+
+		public static Vector3 operator +(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		}
+
+		public static Vector3 operator -(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		}
+
+		public static Vector3 operator *(Vector3 a, float f)
+		{
+			return new Vector3(a.x * f, a.y * f, a.z * f);
+		}
+
+		public static Vector3 Scale(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		}
+
+		internal Vector3 Inverse()
+		{
+			return new Vector3(x == 0 ? 0 : 1 / x, y == 0 ? 0 : 1 / y, z == 0 ? 0 : 1 / z);
+		}
+
+		public override string ToString()
+		{
+			return "(" + x + ", " + y + ", " + z + ")";
+		}
+	}
+
+	[Serializable]
+	public struct Color
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public Color(float r, float g, float b) : this(r, g, b, 1)
+		{
+		}
+
+		public static Color white
+		{
+			get { return new Color(1, 1, 1); }
+		}
+
+		public static Color red
+		{
+			get { return new Color(1, 0, 0); }
+		}
+	}
+
+	public static class Mathf
+	{
+		public static int RoundToInt(float f)
+		{
+			return (int)Math.Round(f, MidpointRounding.ToEven);
+		}
+
+		public static int FloorToInt(float f)
+		{
+			return (int)Math.Floor(f);
+		}
+
+		public static float Abs(float f)
+		{
+			return Math.Abs(f);
+		}
+
+		public static int Clamp(int value, int min, int max)
+		{
+			return Math.Max(min, Math.Min(max, value));
+		}
+
+		public static float Clamp(float value, float min, float max)
+		{
+			return Math.Max(min, Math.Min(max, value));
+		}
+	}
+}

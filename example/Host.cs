@@ -22,8 +22,10 @@ public static class Host
 
 		Prefab.NewComponent<RegisteredGameobjects>("ScenarioRoot", null).registeredName = RegisteredGameObjectNames.ScenarioRootTransform;
 
+		new GameObject("UIDialogManager").AddComponent<UIDialogManager>();
+
 		GameObject uiRoot = new GameObject("UI Root");
-		Prefab.NewComponent<RegisteredGameobjects>("TopResourcesUI", uiRoot.transform).registeredName = RegisteredGameObjectNames.TopResourcesUI;
+		PrefabReference.GetInstance<RegisteredGameobjects>("Interface/TopResourcesUI", uiRoot.transform);
 		GameObject devMode = Prefab.NewGameObject("DevModeIndicator", uiRoot.transform);
 		devMode.AddComponent<UILabel>().text = "Development Mode";
 		devMode.AddComponent<DevModeIndicator>();
@@ -109,10 +111,22 @@ public static class Host
 		return true;
 	}
 
-	/// The text view: every visible label's text and sprite's name, indented by depth.
+	/// The text view: the active scenario, its state and units, then every visible label's text and sprite's name, indented by depth.
 	public static string Show()
 	{
 		StringBuilder text = new StringBuilder();
+		Scenario scenario = Scenario.activeScenario;
+		if (scenario != null)
+		{
+			text.Append("Scenario ").Append(scenario.name).Append(": ").Append(scenario.state).Append('\n');
+			foreach (RtsUnit unit in scenario.allUnits)
+			{
+				if (unit != null)
+				{
+					text.Append("  ").Append(unit.unitProperties.unitType).Append(' ').Append(unit.unitTeam).Append(" tile ").Append(unit.tileCoordinates).Append('\n');
+				}
+			}
+		}
 		foreach (GameObject root in Engine.rootObjects)
 		{
 			ShowTree(root.transform, 0, text);

@@ -117,7 +117,7 @@ public class StartTests
 		using (TestGame game = new TestGame())
 		{
 			App.developmentMode = false;
-			Assert.Equal("", game.Run("frames 1\nshow"));
+			Assert.DoesNotContain("Development Mode", game.Run("frames 1\nshow"));
 			Assert.True(Object.FindObjectOfType<DevModeIndicator>() == null);
 		}
 	}

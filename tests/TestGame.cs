@@ -35,6 +35,11 @@ public class TestGame : IDisposable
 		Host.Start();
 	}
 
+	public static Resource Resource(string name)
+	{
+		return PrefabReference.GetReference<Resource>("Resource/" + name);
+	}
+
 	public static string ServerConfig()
 	{
 		return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "config.json"));

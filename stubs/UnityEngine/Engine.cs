@@ -22,13 +22,14 @@ namespace UnityEngine
 			get { return roots.ToArray(); }
 		}
 
-		/// Empties the scene and sets the clock back to zero; loaded assets stay, as in a running player.
+		/// Empties the scene and the loaded assets and sets the clock back to zero, as a new start of the player.
 		public static void Reset()
 		{
 			roots.Clear();
 			live.Clear();
 			coroutines.Clear();
 			pendingDestroys.Clear();
+			Resources.cache.Clear();
 			Time.now = 0;
 			Time.frame = 0;
 		}

@@ -33,6 +33,11 @@ namespace UnityEngine
 			get { return _transform; }
 		}
 
+		public Collider collider
+		{
+			get { return GetComponent<Collider>(); }
+		}
+
 		public bool activeSelf
 		{
 			get { return _activeSelf; }

@@ -1,8 +1,26 @@
-// Stand-in for Unity's value types and math helpers: Vector3, Color, Mathf.
+// Stand-in for Unity's value types and math helpers: Vector2, Vector3, Color, Mathf.
 using System;
 
 namespace UnityEngine
 {
+	[Serializable]
+	public struct Vector2
+	{
+		public float x;
+		public float y;
+
+		public Vector2(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+
+		public override string ToString()
+		{
+			return "(" + x + ", " + y + ")";
+		}
+	}
+
 	[Serializable]
 	public struct Vector3
 	{

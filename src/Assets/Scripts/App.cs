@@ -39,5 +39,6 @@ public class App : MonoBehaviour
 		}
 
 		Debug.Log("Config loaded");
+		ScenarioFactory.LoadPlayerBase();
 	}
 }

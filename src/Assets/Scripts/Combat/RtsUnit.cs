@@ -8,4 +8,9 @@ public class RtsUnit : MonoBehaviour
 	public RtsProjectileMod projectileMod;
 	public Resource sourceResource;
 	public Craft computerCraftOnDeath;
+
+	[HideInInspector]
+	public UnitTeam unitTeam;
+	[HideInInspector]
+	public Vector2 tileCoordinates;
 }

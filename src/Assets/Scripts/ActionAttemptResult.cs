@@ -1,0 +1,7 @@
+public enum ActionAttemptResult
+{
+	Success,
+	MissingResources,
+	MissingPremiumResources,
+	Locked
+}

@@ -1,0 +1,10 @@
+public enum ScenarioState
+{
+	Loading,
+	LoadingError,
+	BattlePrep,
+	Simulating,
+	SimulationOver,
+	Exiting,
+	Victory
+}

@@ -1,0 +1,5 @@
+public enum UnitTeam
+{
+	Player,
+	Enemy
+}

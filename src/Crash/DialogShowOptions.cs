@@ -1,0 +1,6 @@
+[System.Serializable]
+public class DialogShowOptions
+{
+	public string referenceName;
+	public ShowDialogMode mode;
+}

@@ -9,9 +9,11 @@ using UnityEngine;
 public static class Host
 {
 	/// Builds the scene that Unity's scene file would hold, on a fresh engine.
+	public static GameServer.Server server;
+
 	public static void Start()
 	{
-		GameServer.Server.Start(Config.instance.GetString("apiUrl", ""));
+		server = GameServer.Server.Start(Config.instance.GetString("apiUrl", ""));
 		Engine.Reset();
 		PersistenceCached.ClearCache();
 		ApiManager.NumPendingRequests = 0;
@@ -29,6 +31,9 @@ public static class Host
 		GameObject devMode = Prefab.NewGameObject("DevModeIndicator", uiRoot.transform);
 		devMode.AddComponent<UILabel>().text = "Development Mode";
 		devMode.AddComponent<DevModeIndicator>();
+		GameObject syncing = Prefab.NewGameObject("SyncingIndicator", uiRoot.transform);
+		syncing.AddComponent<UILabel>().text = "Syncing...";
+		syncing.AddComponent<SyncingDialog>();
 	}
 
 	/// Carries out one command line; returns what it prints.
@@ -66,6 +71,9 @@ public static class Host
 				return "";
 			case "show":
 				return Show();
+			case "notify":
+				server.Notify(words[1], System.Text.Json.Nodes.JsonNode.Parse(line.Trim().Split(' ', 3)[2]));
+				return "";
 			default:
 				return "unknown command: " + words[0] + "\n";
 		}

@@ -1,6 +1,7 @@
 // Stand-in for the game's server, over HTTP on 127.0.0.1: takes the client's form posts at
 // {apiUrl}/{controller}/{action} and answers {"success", "data", "notifications"} from what it is sent
-// and what it holds (its config, the data file config.json beside it).
+// and what it holds: its config (the data file config.json beside it) and the notifications queued
+// for the next answer.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +16,7 @@ namespace GameServer
 		static Server running;
 		HttpListener listener;
 		public JsonNode config;
+		JsonArray notifications = new JsonArray();
 
 		/// Starts the stand-in at the client's apiUrl, once per process.
 		public static Server Start(string apiUrl)
@@ -81,13 +83,29 @@ namespace GameServer
 					answer["success"] = true;
 					answer["data"] = config.DeepClone();
 					break;
+				case "ping_api/ping":
+					answer["success"] = true;
+					break;
 				default:
 					answer["success"] = false;
 					answer["data"] = "unknown request: " + route;
 					break;
 			}
-			answer["notifications"] = new JsonArray();
+			answer["notifications"] = notifications;
+			notifications = new JsonArray();
 			return answer;
+		}
+
+		/// Queues a notification for the next answer.
+		public void Notify(string type, JsonNode data)
+		{
+			lock (this)
+			{
+				JsonObject notification = new JsonObject();
+				notification["type"] = type;
+				notification["data"] = data;
+				notifications.Add(notification);
+			}
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 // The game's root object: on start it loads the configuration from the server.
 public class App : MonoBehaviour
@@ -40,5 +41,16 @@ public class App : MonoBehaviour
 
 		Debug.Log("Config loaded");
 		ScenarioFactory.LoadPlayerBase();
+		StartCoroutine(PingServer());
+	}
+
+	// so that notifications arrive while the player does nothing
+	IEnumerator PingServer()
+	{
+		while (true)
+		{
+			yield return new WaitForSeconds(GameConstants.instance.serverPingTime);
+			new PingApi().Ping();
+		}
 	}
 }

@@ -11,6 +11,8 @@ public class Scenario : MonoBehaviour
 	public ScenarioUnit[] startingUnits = new ScenarioUnit[0];
 
 	[HideInInspector]
+	public UserData enemyUser;
+	[HideInInspector]
 	public List<RtsUnit> allUnits = new List<RtsUnit>();
 
 	public event ScenarioStateChangeHandler OnScenarioStateChange;

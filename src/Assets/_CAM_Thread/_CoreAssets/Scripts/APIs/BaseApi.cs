@@ -38,6 +38,13 @@ public abstract class BaseApi
 		}
 
 		ApiManager.triggerApiResponseReceived(response);
+		if (answer != null && answer.ContainsKey("notifications"))
+		{
+			foreach (object notification in (List<object>)answer["notifications"])
+			{
+				ServerNotification.FromDictionary((Dictionary<string, object>)notification);
+			}
+		}
 		if (callback != null)
 		{
 			callback(response);

@@ -1,0 +1,5 @@
+public class WarWonDialog : UIDialog
+{
+	public UILabel victoryText;
+	public UILabel spoilsAmount;
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+// A count per unit type.
+public class RtsUnitCounts : Dictionary<UnitType, int>
+{
+}

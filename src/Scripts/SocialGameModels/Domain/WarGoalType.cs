@@ -1,0 +1,6 @@
+public enum WarGoalType
+{
+	Towers,
+	Castle,
+	Metal
+}

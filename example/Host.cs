@@ -31,6 +31,7 @@ public static class Host
 		GameObject devMode = Prefab.NewGameObject("DevModeIndicator", uiRoot.transform);
 		devMode.AddComponent<UILabel>().text = "Development Mode";
 		devMode.AddComponent<DevModeIndicator>();
+		PrefabReference.GetInstance<Transform>("Interface/BattlePanel", uiRoot.transform);
 		GameObject syncing = Prefab.NewGameObject("SyncingIndicator", uiRoot.transform);
 		syncing.AddComponent<UILabel>().text = "Syncing...";
 		syncing.AddComponent<SyncingDialog>();
@@ -71,12 +72,26 @@ public static class Host
 				return "";
 			case "show":
 				return Show();
+			case "drag":
+				return Drag(words[1], float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture));
 			case "notify":
 				server.Notify(words[1], System.Text.Json.Nodes.JsonNode.Parse(line.Trim().Split(' ', 3)[2]));
 				return "";
 			default:
 				return "unknown command: " + words[0] + "\n";
 		}
+	}
+
+	/// Drags a troop of that type from the troop bar onto tile (x, y), as a finger would.
+	static string Drag(string unitName, float x, float y)
+	{
+		RtsUnitSourceManager troopBar = RtsUnitSourceManager.instance;
+		if (troopBar == null || !troopBar.BeginDrag(unitName))
+		{
+			return "no " + unitName + " to drag\n";
+		}
+		Engine.Step();
+		return troopBar.EndDrag(new Vector2(x, y)) ? "" : "can't place " + unitName + " at (" + x + ", " + y + ")\n";
 	}
 
 	static string Click(string name)
@@ -131,7 +146,7 @@ public static class Host
 			{
 				if (unit != null)
 				{
-					text.Append("  ").Append(unit.unitProperties.unitType).Append(' ').Append(unit.unitTeam).Append(" tile ").Append(unit.tileCoordinates).Append('\n');
+					text.Append("  ").Append(unit.unitProperties.unitType).Append(' ').Append(unit.unitTeam).Append(" tile ").Append(unit.tileCoordinates).Append(" hp ").Append(Math.Ceiling(unit.hitPoints)).Append('\n');
 				}
 			}
 		}

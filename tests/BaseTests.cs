@@ -11,7 +11,7 @@ public class BaseTests
 		using (TestGame game = new TestGame())
 		{
 			string shown = game.Run("frames 3\nshow");
-			Assert.Contains("Scenario PlayerBase: BattlePrep\n  Castle Player tile (0, 0)\n  Farm Player tile (2, -1)\n  ArcherTower Player tile (-2, 1)\n", shown);
+			Assert.Contains("Scenario PlayerBase: BattlePrep\n  Castle Player tile (0, 0) hp 500\n  Farm Player tile (2, -1) hp 150\n  ArcherTower Player tile (-2, 1) hp 200\n", shown);
 			Assert.Contains("ArmyButton: [ArmyButton]", shown);
 			Scenario.activeScenario.currentCommonUI.HideBottomUIButtons();
 			Assert.DoesNotContain("ArmyButton", game.Run("show"));

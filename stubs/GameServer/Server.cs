@@ -1,7 +1,7 @@
 // Stand-in for the game's server, over HTTP on 127.0.0.1: takes the client's form posts at
 // {apiUrl}/{controller}/{action} and answers {"success", "data", "notifications"} from what it is sent
-// and what it holds: its config (the data file config.json beside it) and the notifications queued
-// for the next answer.
+// and what it holds: its config (the data file config.json beside it), enemies' bases made from their
+// uid and the player's level, and the notifications queued for the next answer.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +17,10 @@ namespace GameServer
 		HttpListener listener;
 		public JsonNode config;
 		JsonArray notifications = new JsonArray();
+		Random random = new Random(7);
+		static readonly string[] Nicknames = { "Grim", "Vex", "Torva", "Brakk", "Mirel", "Osk" };
+		// the enemies on the map; "rival" is at war with the player
+		static readonly string[] MapUids = { "u1", "u2", "rival" };
 
 		/// Starts the stand-in at the client's apiUrl, once per process.
 		public static Server Start(string apiUrl)
@@ -86,6 +90,26 @@ namespace GameServer
 				case "ping_api/ping":
 					answer["success"] = true;
 					break;
+				case "enemy_api/getEnemy":
+					string uid = fields.ContainsKey("uid") && fields["uid"] != "" ? fields["uid"] : "u" + random.Next(1, 6);
+					answer["success"] = true;
+					answer["data"] = Enemy(uid, int.Parse(fields["level"]));
+					break;
+				case "enemy_api/getMapEnemies":
+					JsonArray users = new JsonArray();
+					foreach (string mapUid in MapUids)
+					{
+						JsonObject enemy = Enemy(mapUid, int.Parse(fields["level"]));
+						JsonNode user = enemy["user"].DeepClone();
+						if (enemy.ContainsKey("war"))
+						{
+							user["war"] = enemy["war"].DeepClone();
+						}
+						users.Add(user);
+					}
+					answer["success"] = true;
+					answer["data"] = users;
+					break;
 				default:
 					answer["success"] = false;
 					answer["data"] = "unknown request: " + route;
@@ -94,6 +118,52 @@ namespace GameServer
 			answer["notifications"] = notifications;
 			notifications = new JsonArray();
 			return answer;
+		}
+
+		/// An enemy's base, the same for the same uid every time: its castle, farms, and more archer towers
+		/// the higher the player's level, so that a new player's first battles can be won.
+		static JsonObject Enemy(string uid, int level)
+		{
+			int seed = 0;
+			foreach (char c in uid)
+			{
+				seed = (seed * 31 + c) % 100000;
+			}
+			Random r = new Random(seed);
+			JsonObject user = new JsonObject();
+			user["uid"] = uid;
+			user["nickname"] = Nicknames[seed % Nicknames.Length];
+			user["level"] = Math.Max(1, level + r.Next(-1, 2));
+
+			int[] slots = { 3, 2, -3, 2, 3, -2, -3, -2, 0, 4, 0, -4, 4, 0, -4, 0 };
+			JsonArray units = new JsonArray();
+			units.Add(Unit("Castle", 0, 0));
+			int towers = 1 + level / 3;
+			int farms = 1 + r.Next(2);
+			int first = r.Next(8);
+			for (int i = 0; i < towers + farms && i < 8; i++)
+			{
+				int slot = (first + i) % 8;
+				units.Add(Unit(i < towers ? "ArcherTower" : "Farm", slots[slot * 2], slots[slot * 2 + 1]));
+			}
+
+			JsonObject enemyBase = new JsonObject();
+			enemyBase["user"] = user;
+			enemyBase["units"] = units;
+			if (uid == "rival")
+			{
+				enemyBase["war"] = JsonNode.Parse("{\"goalType\": \"Towers\", \"goalCount\": 3, \"uid1Count\": 0, \"uid2Count\": 1, \"uid1\": \"player\", \"uid2\": \"rival\"}");
+			}
+			return enemyBase;
+		}
+
+		static JsonObject Unit(string type, int x, int y)
+		{
+			JsonObject unit = new JsonObject();
+			unit["type"] = type;
+			unit["x"] = x;
+			unit["y"] = y;
+			return unit;
 		}
 
 		/// Queues a notification for the next answer.

@@ -139,6 +139,11 @@ namespace UnityEngine
 		}
 	}
 
+	public class Camera : Behaviour
+	{
+		public float orthographicSize = 1;
+	}
+
 	public class Collider : Component
 	{
 		public bool enabled = true;

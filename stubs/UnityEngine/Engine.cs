@@ -22,14 +22,21 @@ namespace UnityEngine
 			get { return roots.ToArray(); }
 		}
 
-		/// Empties the scene and the loaded assets and sets the clock back to zero, as a new start of the player.
+		/// Empties the scene (its objects read as destroyed) and the loaded assets and sets the clock back
+		/// to zero, as a new start of the player.
 		public static void Reset()
 		{
+			foreach (Component c in live)
+			{
+				c.destroyed = true;
+				c.gameObject.destroyed = true;
+			}
 			roots.Clear();
 			live.Clear();
 			coroutines.Clear();
 			pendingDestroys.Clear();
 			Resources.cache.Clear();
+			Random.generator = new System.Random(1);
 			Time.now = 0;
 			Time.frame = 0;
 		}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types and math helpers: Vector2, Vector3, Color, Mathf.
+// Stand-in for Unity's value types and math helpers: Vector2/3/4, Color, Mathf, Random (seeded, so runs repeat).
 using System;
 
 namespace UnityEngine
@@ -13,6 +13,11 @@ namespace UnityEngine
 		{
 			this.x = x;
 			this.y = y;
+		}
+
+		public static Vector2 operator *(Vector2 a, float f)
+		{
+			return new Vector2(a.x * f, a.y * f);
 		}
 
 		public override string ToString()
@@ -64,6 +69,16 @@ namespace UnityEngine
 			return new Vector3(a.x * f, a.y * f, a.z * f);
 		}
 
+		public static Vector3 operator /(Vector3 a, float f)
+		{
+			return new Vector3(a.x / f, a.y / f, a.z / f);
+		}
+
+		public static implicit operator Vector3(Vector2 v)
+		{
+			return new Vector3(v.x, v.y, 0);
+		}
+
 		public static Vector3 Scale(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
@@ -77,6 +92,23 @@ namespace UnityEngine
 		public override string ToString()
 		{
 			return "(" + x + ", " + y + ", " + z + ")";
+		}
+	}
+
+	[Serializable]
+	public struct Vector4
+	{
+		public float x;
+		public float y;
+		public float z;
+		public float w;
+
+		public Vector4(float x, float y, float z, float w)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+			this.w = w;
 		}
 	}
 
@@ -111,6 +143,21 @@ namespace UnityEngine
 		}
 	}
 
+	public static class Random
+	{
+		internal static System.Random generator = new System.Random(1);
+
+		public static float Range(float min, float max)
+		{
+			return min + (float)generator.NextDouble() * (max - min);
+		}
+
+		public static int Range(int min, int max)
+		{
+			return generator.Next(min, max);
+		}
+	}
+
 	public static class Mathf
 	{
 		public static int RoundToInt(float f)
@@ -131,6 +178,21 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max)
 		{
 			return Math.Max(min, Math.Min(max, value));
+		}
+
+		public static float Min(float a, float b)
+		{
+			return Math.Min(a, b);
+		}
+
+		public static float Max(float a, float b)
+		{
+			return Math.Max(a, b);
+		}
+
+		public static float Sqrt(float f)
+		{
+			return (float)Math.Sqrt(f);
 		}
 
 		public static float Clamp(float value, float min, float max)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's base object (UnityEngine.Object): names, destroying, cloning, finding.
 // A destroyed object compares equal to null, as in Unity.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -76,6 +77,19 @@ namespace UnityEngine
 				}
 			}
 			return null;
+		}
+
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (Component c in Engine.live)
+			{
+				if (c != null && type.IsInstanceOfType(c))
+				{
+					found.Add(c);
+				}
+			}
+			return found.ToArray();
 		}
 
 		public static T FindObjectOfType<T>() where T : Object

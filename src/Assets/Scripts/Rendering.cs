@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public static class Rendering
 {
@@ -11,6 +12,21 @@ public static class Rendering
 	public static void Show(Transform root)
 	{
 		SetVisible(root, true);
+	}
+
+	// a text under root, at the source, that is gone after a while
+	public static void ShowFadingText(string text, Transform root, Transform source)
+	{
+		UILabel label = Prefab.NewComponent<UILabel>("FadingText", root);
+		label.text = text;
+		label.transform.position = source.position;
+		CoroutineManager.Spawn(DestroyLater(label.gameObject));
+	}
+
+	static IEnumerator DestroyLater(GameObject gameObject)
+	{
+		yield return new WaitForSeconds(2f);
+		Prefab.Destroy(gameObject);
 	}
 
 	static void SetVisible(Transform root, bool visible)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The UI that a scenario's screens share: the bottom buttons and the start button.
+// The UI that a scenario's screens share: the bottom buttons, the start button, the troop bar and the spoils.
 public class BattleSharedUI : MonoBehaviour
 {
 	public GameObject armyButton;
@@ -9,6 +9,9 @@ public class BattleSharedUI : MonoBehaviour
 	public GameObject mapButton;
 	public GameObject startButton;
 	public GameObject lowerButtonBackground;
+	public RtsUnitSourceManager unitSourceManager;
+	public GameObject spoilsGameobject;
+	public ResourceListDisplay spoilsDisplay;
 
 	public void ShowBottomUIButtons()
 	{

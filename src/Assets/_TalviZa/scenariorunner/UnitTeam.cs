@@ -1,5 +1,5 @@
 public enum UnitTeam
 {
 	Player,
-	Enemy
+	Computer
 }

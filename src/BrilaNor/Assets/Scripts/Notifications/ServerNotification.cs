@@ -43,6 +43,11 @@ public class ServerNotification
 		if (Scenario.activeScenario != null)
 		{
 			Scenario.activeScenario.enemyUser = attacked.enemyUser;
+			RevengeBattleButton revengeButton = Scenario.activeScenario.GetComponentInChildren<RevengeBattleButton>();
+			if (revengeButton != null)
+			{
+				Rendering.Show(revengeButton.transform);
+			}
 		}
 	}
 }

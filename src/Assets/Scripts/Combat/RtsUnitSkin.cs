@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// What a unit looks like.
+public class RtsUnitSkin : MonoBehaviour
+{
+}

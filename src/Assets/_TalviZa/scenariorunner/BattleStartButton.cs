@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class BattleStartButton : MonoBehaviour
+{
+	void OnClick()
+	{
+		Scenario scenario = NGUITools.FindInParents<Scenario>(gameObject);
+		if (scenario.state == ScenarioState.BattlePrep)
+		{
+			Rendering.Hide(transform);
+			scenario.state = ScenarioState.Simulating;
+		}
+	}
+}

@@ -1,0 +1,5 @@
+public enum ScenarioType
+{
+	RandomEnemyBase,
+	SpecificEnemyBase
+}

@@ -170,6 +170,11 @@ namespace UnityEngine
 			return (int)Math.Floor(f);
 		}
 
+		public static int CeilToInt(float f)
+		{
+			return (int)Math.Ceiling(f);
+		}
+
 		public static float Abs(float f)
 		{
 			return Math.Abs(f);

@@ -14,6 +14,15 @@ public static class Rendering
 		SetVisible(root, true);
 	}
 
+	// lays out the grids under root again
+	public static void RefreshPanels(Transform root)
+	{
+		foreach (UIGrid grid in root.GetComponentsInChildren<UIGrid>())
+		{
+			grid.Reposition();
+		}
+	}
+
 	// a text under root, at the source, that is gone after a while
 	public static void ShowFadingText(string text, Transform root, Transform source)
 	{

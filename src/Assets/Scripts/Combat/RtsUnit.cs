@@ -9,6 +9,7 @@ public class RtsUnit : MonoBehaviour
 	public Resource sourceResource;
 	public Craft computerCraftOnDeath;
 	public RtsUnitSkin currentSkin;
+	public UnitUpgradeComponent upgradeComponent;
 
 	[HideInInspector]
 	public int unitId;
@@ -20,6 +21,8 @@ public class RtsUnit : MonoBehaviour
 	public float hitPoints;
 	[HideInInspector]
 	public UnitState State;
+	[HideInInspector]
+	public bool isUpgrading;
 
 	private Vector2 _tileCoordinates;
 	private float _attackTimer;
@@ -186,6 +189,47 @@ public class RtsUnit : MonoBehaviour
 		if (scenario.isSimulating && unitTeam == UnitTeam.Computer && isAlive)
 		{
 			scenario.AddRallyPoint(unitId);
+		}
+		else if (!scenario.playerIsAttacking && unitProperties.isStructure)
+		{
+			// select it and show its upgrades
+			scenario.selectedUnit = this;
+			UpgradeDisplayManager upgradeDisplayManager = scenario.currentCommonUI.upgradeDisplayManager;
+			Rendering.Show(upgradeDisplayManager.transform);
+			upgradeDisplayManager.UpdateDisplay();
+		}
+	}
+
+	// the running upgrade's level is reached: its stat grows by the upgrade's linearIncrease
+	public void OnUpgradeComplete()
+	{
+		UnitUpgrade upgrade = upgradeComponent.unitUpgrade;
+		isUpgrading = false;
+		upgrade.upgradeLevel.availableCount += 1;
+		switch (upgrade.upgradeType)
+		{
+			case UpgradeType.FoodProduction:
+				upgradeComponent.ApplyFoodProduction(upgrade);
+				break;
+			case UpgradeType.StorageCapacity:
+				foreach (string capacity in new string[] { "GoldCap", "WoodCap", "MetalCap" })
+				{
+					PrefabReference.GetReference<ResourceUnitUpgrade>("Resource/" + capacity).constant += upgrade.linearIncrease;
+				}
+				break;
+			case UpgradeType.HitPoints:
+				unitProperties.baseHp += upgrade.linearIncrease;
+				DoFullRepair();
+				break;
+			case UpgradeType.Armor:
+				unitProperties.baseArmor += upgrade.linearIncrease;
+				break;
+			case UpgradeType.AttackDamage:
+				projectile.baseDamage += upgrade.linearIncrease;
+				break;
+			case UpgradeType.AttackRange:
+				projectile.baseRange += upgrade.linearIncrease;
+				break;
 		}
 	}
 

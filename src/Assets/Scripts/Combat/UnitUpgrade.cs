@@ -11,4 +11,12 @@ public class UnitUpgrade : MonoBehaviour
 
 	public ResourceBase levelResource;
 	public UpgradeCurve levelRequirement = new UpgradeCurve();
+
+	// the levels this upgrade has reached, kept in the saved game
+	public Resource upgradeLevel;
+
+	public string GetWhileUpgradingMessageForLevel(int level)
+	{
+		return "Upgrading " + upgradeType + " to level " + level;
+	}
 }

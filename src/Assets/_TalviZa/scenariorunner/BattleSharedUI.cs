@@ -12,6 +12,7 @@ public class BattleSharedUI : MonoBehaviour
 	public RtsUnitSourceManager unitSourceManager;
 	public GameObject spoilsGameobject;
 	public ResourceListDisplay spoilsDisplay;
+	public UpgradeDisplayManager upgradeDisplayManager;
 
 	public void ShowBottomUIButtons()
 	{

@@ -32,6 +32,11 @@ public static class Host
 		devMode.AddComponent<UILabel>().text = "Development Mode";
 		devMode.AddComponent<DevModeIndicator>();
 		PrefabReference.GetInstance<Transform>("Interface/BattlePanel", uiRoot.transform);
+
+		TutorialManager tutorialManager = new GameObject("TutorialManager").AddComponent<TutorialManager>();
+		tutorialManager.uiRootTransform = uiRoot.transform;
+		tutorialManager.messageLabel = Prefab.NewComponent<UILabel>("TutorialMessage", uiRoot.transform);
+		tutorialManager.messageLabel.enabled = false;
 		GameObject syncing = Prefab.NewGameObject("SyncingIndicator", uiRoot.transform);
 		syncing.AddComponent<UILabel>().text = "Syncing...";
 		syncing.AddComponent<SyncingDialog>();
@@ -157,6 +162,15 @@ public static class Host
 		return text.ToString();
 	}
 
+	// siblings that show the same are shown once, with the count of the others
+	static void AppendRepeats(StringBuilder text, int repeats, int depth)
+	{
+		if (repeats > 0)
+		{
+			text.Append(new string(' ', depth * 2)).Append("(").Append(repeats).Append(" more the same)\n");
+		}
+	}
+
 	static void ShowTree(Transform t, int depth, StringBuilder text)
 	{
 		if (!t.gameObject.activeSelf)
@@ -171,9 +185,38 @@ public static class Host
 				text.Append(new string(' ', depth * 2)).Append(t.name).Append(": ").Append(shown).Append('\n');
 			}
 		}
+		string previous = null;
+		int repeats = 0;
 		foreach (Transform child in t)
 		{
-			ShowTree(child, depth + 1, text);
+			StringBuilder childText = new StringBuilder();
+			ShowTree(child, depth + 1, childText);
+			string shown = childText.ToString();
+			if (shown.IndexOf('\n') == shown.Length - 1 && shown.Contains(": "))
+			{
+				// a sibling that shows one widget is compared by what it shows, not its name
+				shown = shown.Substring(shown.IndexOf(": "));
+				if (shown == previous)
+				{
+					repeats++;
+					continue;
+				}
+				AppendRepeats(text, repeats, depth + 1);
+				text.Append(childText);
+				previous = shown;
+				repeats = 0;
+				continue;
+			}
+			if (shown.Length > 0 && shown == previous)
+			{
+				repeats++;
+				continue;
+			}
+			AppendRepeats(text, repeats, depth + 1);
+			text.Append(shown);
+			previous = shown;
+			repeats = 0;
 		}
+		AppendRepeats(text, repeats, depth + 1);
 	}
 }

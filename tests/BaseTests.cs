@@ -24,7 +24,6 @@ public class BaseTests
 	{
 		using (TestGame game = new TestGame())
 		{
-			TutorialManager.savedState = TutorialState.TutorialFinished;
 			game.Run(OpenArmy + "\nclick cftFootman/Train\nframes 1");
 			Resource footman = TestGame.Resource("Footman");
 			Assert.Equal(475, TestGame.Resource("Gold").availableCount);

@@ -22,6 +22,7 @@ public class BattleTests
 	{
 		using (TestGame game = new TestGame())
 		{
+			TutorialManager.savedState = TutorialState.Step8_ViewMap;
 			game.Run("frames 3\nclick MapButton\nframes 2\nclick RandomBattle\nframes 2");
 			Assert.Equal("PlayerBase", Scenario.activeScenario.name);
 
@@ -45,7 +46,6 @@ public class BattleTests
 	{
 		using (TestGame game = new TestGame())
 		{
-			TutorialManager.savedState = TutorialState.TutorialFinished;
 			game.Run("frames 3\nclick MapButton\nframes 2");
 			Host.server.Stop();
 			game.Run("click RandomBattle\nframes 2");
@@ -106,15 +106,13 @@ public class BattleTests
 		using (TestGame game = new TestGame())
 		{
 			string shown = game.Run("frames 3\nclick MapButton\nframes 2\nclick u1\nframes 3\nshow");
-			Assert.Contains("AntiPlacementArea-3x2: [white_pixel]", shown);
-			Assert.Contains("AntiPlacementArea0x0: [white_pixel]", shown);
+			Assert.Contains("AntiPlacementArea-3x2: [white_pixel]\n        (2 more the same)", shown);
 			Assert.Equal(new Vector3(864, 864, 0), Scenario.activeScenario.land.groundLayerWidget.transform.localScale);
 			Assert.Equal(new Vector3(434, 434, 2), Scenario.activeScenario.land.boxCollider.extents);
 
 			Unit(UnitType.ArcherTower).hitPoints = 0;
 			shown = game.Run("frames 2\nshow");
-			Assert.DoesNotContain("AntiPlacementArea-3x2", shown);
-			Assert.Contains("AntiPlacementArea0x0", shown);
+			Assert.Contains("AntiPlacementArea0x0: [white_pixel]\n        (1 more the same)", shown);
 		}
 	}
 

@@ -33,7 +33,7 @@ public class StartTests
 
 			Assert.Equal(15, GameConstants.instance.serverPingTime);
 			Assert.Equal("Drag your footmen onto the glowing tiles.", Locale.GetString("tutorialPlaceTroops"));
-			Assert.Equal(10, PrefabReference.GetReference<ResourceComplex>("Resource/CalcNextLevelXp").availableCount);
+			Assert.Equal(30, PrefabReference.GetReference<ResourceComplex>("Resource/CalcNextLevelXp").availableCount);
 			IAPItemInfo[] iaps = PrefabReference.GetReference<IAPItemInfoList>("Crafts/Lists/IAPs").iaps;
 			Assert.Equal("rubies_small", iaps[0].sku);
 			Assert.Equal(50, iaps[0].outputAmount);

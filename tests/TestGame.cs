@@ -5,15 +5,25 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Starts the host's scene on a fresh saved game and keeps what the game logs.
+// Starts the host's scene on a fresh saved game, of a player who has finished the tutorial unless
+// asked for a new one, and keeps what the game logs.
 public class TestGame : IDisposable
 {
 	public StringWriter log = new StringWriter();
 	TextWriter _console = Console.Out;
 
-	public TestGame()
+	public TestGame() : this(false)
+	{
+	}
+
+	public TestGame(bool newPlayer)
 	{
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+		PersistenceCached.ClearCache();
+		if (!newPlayer)
+		{
+			TutorialManager.savedState = TutorialState.TutorialFinished;
+		}
 		App.developmentMode = true;
 		Console.SetOut(log);
 		Host.Start();

@@ -1,7 +1,7 @@
 // Stand-in for the game's server, over HTTP on 127.0.0.1: takes the client's form posts at
 // {apiUrl}/{controller}/{action} and answers {"success", "data", "notifications"} from what it is sent
 // and what it holds: its config (the data file config.json beside it), enemies' bases made from their
-// uid and the player's level, and the notifications queued for the next answer.
+// uid and the player's level or named in its config's scenarios, random nicknames, and the notifications queued for the next answer.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -85,7 +85,17 @@ namespace GameServer
 			{
 				case "config_api/getConfig":
 					answer["success"] = true;
-					answer["data"] = config.DeepClone();
+					JsonObject clientConfig = (JsonObject)config.DeepClone();
+					clientConfig.Remove("scenarios");
+					answer["data"] = clientConfig;
+					break;
+				case "nickname_api/getRandomNickname":
+					answer["success"] = true;
+					answer["data"] = Nicknames[random.Next(Nicknames.Length)] + random.Next(100, 1000);
+					break;
+				case "nickname_api/setNickname":
+					answer["success"] = fields.ContainsKey("nickname") && fields["nickname"].Trim().Length > 0;
+					answer["data"] = fields.ContainsKey("nickname") ? fields["nickname"].Trim() : "";
 					break;
 				case "ping_api/ping":
 					answer["success"] = true;
@@ -93,7 +103,7 @@ namespace GameServer
 				case "enemy_api/getEnemy":
 					string uid = fields.ContainsKey("uid") && fields["uid"] != "" ? fields["uid"] : "u" + random.Next(1, 6);
 					answer["success"] = true;
-					answer["data"] = Enemy(uid, int.Parse(fields["level"]));
+					answer["data"] = config["scenarios"][uid] != null ? config["scenarios"][uid].DeepClone() : Enemy(uid, int.Parse(fields["level"]));
 					break;
 				case "enemy_api/getMapEnemies":
 					JsonArray users = new JsonArray();

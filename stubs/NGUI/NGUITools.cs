@@ -1,4 +1,4 @@
-// Stand-in for NGUI's helpers and its camera drag input (input does nothing here: the host sends messages).
+// Stand-in for NGUI's helpers, its drag input (input does nothing here: the host sends messages) and UIButtonMessage.
 using UnityEngine;
 
 public static class NGUITools
@@ -19,4 +19,20 @@ public static class NGUITools
 
 public class UIDragPinchZoomCamera : MonoBehaviour
 {
+}
+
+public class UIDraggablePanel : MonoBehaviour
+{
+}
+
+// Sends a message to a target when clicked.
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		target.SendMessage(functionName);
+	}
 }

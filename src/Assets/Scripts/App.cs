@@ -41,6 +41,10 @@ public class App : MonoBehaviour
 
 		Debug.Log("Config loaded");
 		ScenarioFactory.LoadPlayerBase();
+		if (!TutorialManager.HasCompletedTutorial)
+		{
+			TutorialManager.instance.StartTutorial();
+		}
 		StartCoroutine(PingServer());
 	}
 

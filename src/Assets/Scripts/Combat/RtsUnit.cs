@@ -69,11 +69,16 @@ public class RtsUnit : MonoBehaviour
 		hitPoints = maxHitPoints;
 	}
 
-	// inside the land, on no other unit's tile
+	// inside the land (and the tutorial's allowed tiles), on no other unit's tile
 	public bool IsOverValidPosition()
 	{
 		Vector4 land = scenario.expansionDimensions;
 		if (_tileCoordinates.x < land.x * 4 || _tileCoordinates.x > land.z * 4 || _tileCoordinates.y < land.y * 4 || _tileCoordinates.y > land.w * 4)
+		{
+			return false;
+		}
+		TutorialAntiPlacementArea tutorialArea = scenario.GetComponent<TutorialAntiPlacementArea>();
+		if (tutorialArea != null && !tutorialArea.IsAllowed(_tileCoordinates))
 		{
 			return false;
 		}
@@ -186,7 +191,11 @@ public class RtsUnit : MonoBehaviour
 
 	void OnClick()
 	{
-		if (scenario.isSimulating && unitTeam == UnitTeam.Computer && isAlive)
+		if (!TutorialManager.HasCompletedTutorial && TutorialManager.instance.CurrentStateEquals(TutorialState.Step4_AttackBack))
+		{
+			TutorialManager.instance.GetCurrentState<Step4_AttackBackState>().OnUnitClicked(this);
+		}
+		else if (scenario.isSimulating && unitTeam == UnitTeam.Computer && isAlive)
 		{
 			scenario.AddRallyPoint(unitId);
 		}

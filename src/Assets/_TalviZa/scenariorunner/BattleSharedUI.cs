@@ -14,6 +14,14 @@ public class BattleSharedUI : MonoBehaviour
 	public ResourceListDisplay spoilsDisplay;
 	public UpgradeDisplayManager upgradeDisplayManager;
 
+	[HideInInspector]
+	public int playerLevelAtAttackStart;
+
+	public int currentPlayerLevel
+	{
+		get { return Mathf.RoundToInt((float)PrefabReference.GetReference<Resource>("Resource/Level").availableCount); }
+	}
+
 	public void ShowBottomUIButtons()
 	{
 		Rendering.Show(lowerButtonBackground.transform);

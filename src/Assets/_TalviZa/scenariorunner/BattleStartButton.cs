@@ -8,6 +8,7 @@ public class BattleStartButton : MonoBehaviour
 		if (scenario.state == ScenarioState.BattlePrep)
 		{
 			Rendering.Hide(transform);
+			scenario.currentCommonUI.playerLevelAtAttackStart = scenario.currentCommonUI.currentPlayerLevel;
 			scenario.state = ScenarioState.Simulating;
 		}
 	}

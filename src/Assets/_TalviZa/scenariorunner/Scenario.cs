@@ -98,7 +98,11 @@ public class Scenario : MonoBehaviour
 		land.UpdateScenarioGroundSize();
 		antiPlacementIndicator.Initialize(this);
 		currentCommonUI.unitSourceManager.Show();
-		Rendering.Show(currentCommonUI.startButton.transform);
+		if (TutorialManager.HasCompletedTutorial)
+		{
+			// the tutorial shows the start button itself
+			Rendering.Show(currentCommonUI.startButton.transform);
+		}
 		state = ScenarioState.BattlePrep;
 	}
 
@@ -170,6 +174,12 @@ public class Scenario : MonoBehaviour
 			{
 				loot.resource.availableCountCapped += loot.constant;
 			}
+			// the player levels up with the xp that the level curve asks
+			Resource level = PrefabReference.GetReference<Resource>("Resource/Level");
+			while (PrefabReference.GetReference<Resource>("Resource/Xp").availableCount >= PrefabReference.GetReference<ResourceComplex>("Resource/CalcNextLevelXp").availableCount)
+			{
+				level.availableCount += 1;
+			}
 			currentCommonUI.spoilsDisplay.resources = deltaResources;
 			currentCommonUI.spoilsDisplay.Initialize();
 			Rendering.Show(currentCommonUI.spoilsGameobject.transform);
@@ -192,6 +202,7 @@ public class Scenario : MonoBehaviour
 				unit.sourceResource.placedCount -= 1;
 			}
 		}
+		allUnits.Clear();
 		if (activeScenario == this)
 		{
 			activeScenario = null;

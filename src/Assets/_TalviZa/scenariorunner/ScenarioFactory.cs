@@ -57,6 +57,12 @@ public static class ScenarioFactory
 		return scenario;
 	}
 
+	// a battle against a scenario that the server holds by name
+	public static Scenario AttackNamedScenario(string name)
+	{
+		return CreateScenario(new ScenarioInitOptions() { type = ScenarioType.SpecificEnemyBase, ownerId = name, showImmediately = true });
+	}
+
 	static void OnEnemyLoaded(Scenario scenario, ApiResponse response, Action<Scenario> onScenarioLoaded)
 	{
 		if (scenario == null)

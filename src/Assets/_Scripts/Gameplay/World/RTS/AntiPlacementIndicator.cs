@@ -102,10 +102,10 @@ public class AntiPlacementIndicator : MonoBehaviour
     }
 
 
-    private void ScanScenario()
+    protected void ScanScenario()
     {
         int unitsLockedIn = scenario.GetLivingArmedUnitCount(UnitTeam.Computer);
-        if (_unitsLastScan == unitsLockedIn)
+        if (_unitsLastScan == unitsLockedIn && !scenarioNeedsScan)
         {
             // no change to occupation, don't update.
             return;
@@ -149,5 +149,6 @@ public class AntiPlacementIndicator : MonoBehaviour
         _placementTestUnit = null;
 
         _unitsLastScan = unitsLockedIn;
+        scenarioNeedsScan = false;
     }
 }

@@ -93,15 +93,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SendMessage(string methodName)
-		{
-			_gameObject.SendMessage(methodName, null);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			_gameObject.SendMessage(methodName, value);
-		}
 	}
 
 	public class Behaviour : Component
@@ -133,10 +124,6 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine);
 		}
 
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
-		}
 	}
 
 	public class Camera : Behaviour

@@ -58,7 +58,7 @@ namespace UnityEngine
 		{
 			Time.frame++;
 			Time.now = Time.frame / 30.0;
-			live.RemoveAll(c => c.destroyed);
+			live.RemoveAll(delegate(Component c) { return c.destroyed; });
 			foreach (Component c in live.ToArray())
 			{
 				Wake(c);
@@ -79,7 +79,7 @@ namespace UnityEngine
 			{
 				Advance(co);
 			}
-			coroutines.RemoveAll(co => co.done);
+			coroutines.RemoveAll(delegate(Coroutine co) { return co.done; });
 			foreach (Object o in pendingDestroys.ToArray())
 			{
 				DestroyNow(o);
@@ -200,17 +200,6 @@ namespace UnityEngine
 			coroutines.Add(co);
 			Advance(co);
 			return co;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine co in coroutines)
-			{
-				if (co.owner == (object)owner)
-				{
-					co.done = true;
-				}
-			}
 		}
 
 		static void Advance(Coroutine co)

@@ -40,10 +40,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y) : this(x, y, 0)
-		{
-		}
-
 		public static Vector3 zero
 		{
 			get { return new Vector3(0, 0, 0); }
@@ -87,11 +83,6 @@ namespace UnityEngine
 		internal Vector3 Inverse()
 		{
 			return new Vector3(x == 0 ? 0 : 1 / x, y == 0 ? 0 : 1 / y, z == 0 ? 0 : 1 / z);
-		}
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ", " + z + ")";
 		}
 	}
 
@@ -152,10 +143,6 @@ namespace UnityEngine
 			return min + (float)generator.NextDouble() * (max - min);
 		}
 
-		public static int Range(int min, int max)
-		{
-			return generator.Next(min, max);
-		}
 	}
 
 	public static class Mathf
@@ -200,9 +187,5 @@ namespace UnityEngine
 			return (float)Math.Sqrt(f);
 		}
 
-		public static float Clamp(float value, float min, float max)
-		{
-			return Math.Max(min, Math.Min(max, value));
-		}
 	}
 }

@@ -62,11 +62,6 @@ namespace UnityEngine
 			return Cloner.Instantiate(original);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Cloner.Instantiate(original);
-		}
-
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (Component c in Engine.live)
@@ -97,10 +92,6 @@ namespace UnityEngine
 			return (T)FindObjectOfType(typeof(T));
 		}
 
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -69,12 +69,6 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static void DeleteAll()
-		{
-			Data.Clear();
-			Save();
-		}
-
 		public static void SetInt(string key, int value)
 		{
 			Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
@@ -84,17 +78,6 @@ namespace UnityEngine
 		{
 			string value = Get(key, "i:");
 			return value == null ? defaultValue : int.Parse(value, CultureInfo.InvariantCulture);
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0)
-		{
-			string value = Get(key, "f:");
-			return value == null ? defaultValue : float.Parse(value, CultureInfo.InvariantCulture);
 		}
 
 		public static void SetString(string key, string value)

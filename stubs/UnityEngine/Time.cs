@@ -13,20 +13,11 @@ namespace UnityEngine
 			get { return 1f / 30f; }
 		}
 
-		public static float time
-		{
-			get { return (float)now; }
-		}
-
 		public static float realtimeSinceStartup
 		{
 			get { return (float)now; }
 		}
 
-		public static int frameCount
-		{
-			get { return frame; }
-		}
 	}
 
 	public static class Debug

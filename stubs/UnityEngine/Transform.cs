@@ -49,16 +49,6 @@ namespace UnityEngine
 			get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
 		public Transform Find(string childName)
 		{
 			foreach (Transform child in children)

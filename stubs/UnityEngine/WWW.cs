@@ -15,10 +15,6 @@ namespace UnityEngine
 			fields.Add(new KeyValuePair<string, string>(fieldName, value));
 		}
 
-		public void AddField(string fieldName, int value)
-		{
-			AddField(fieldName, value.ToString());
-		}
 	}
 
 	public class WWW
@@ -30,18 +26,12 @@ namespace UnityEngine
 		public string error;
 		public bool isDone;
 
-		public WWW(string url) : this(url, null)
-		{
-		}
-
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
 			try
 			{
-				HttpResponseMessage response = form == null
-					? client.GetAsync(url).Result
-					: client.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result;
+				HttpResponseMessage response = client.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result;
 				text = response.Content.ReadAsStringAsync().Result;
 				if (!response.IsSuccessStatusCode)
 				{

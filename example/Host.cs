@@ -192,29 +192,16 @@ public static class Host
 			StringBuilder childText = new StringBuilder();
 			ShowTree(child, depth + 1, childText);
 			string shown = childText.ToString();
-			if (shown.IndexOf('\n') == shown.Length - 1 && shown.Contains(": "))
-			{
-				// a sibling that shows one widget is compared by what it shows, not its name
-				shown = shown.Substring(shown.IndexOf(": "));
-				if (shown == previous)
-				{
-					repeats++;
-					continue;
-				}
-				AppendRepeats(text, repeats, depth + 1);
-				text.Append(childText);
-				previous = shown;
-				repeats = 0;
-				continue;
-			}
-			if (shown.Length > 0 && shown == previous)
+			// a sibling that shows one widget is compared by what it shows, not by its name
+			string key = shown.IndexOf('\n') == shown.Length - 1 ? shown.Substring(shown.IndexOf(": ") + 1) : shown;
+			if (shown.Length > 0 && key == previous)
 			{
 				repeats++;
 				continue;
 			}
 			AppendRepeats(text, repeats, depth + 1);
 			text.Append(shown);
-			previous = shown;
+			previous = key;
 			repeats = 0;
 		}
 		AppendRepeats(text, repeats, depth + 1);

@@ -8,15 +8,16 @@ using UnityEngine;
 
 public static class Host
 {
-	/// Builds the scene that Unity's scene file would hold, on a fresh engine.
 	public static GameServer.Server server;
 
+	/// Builds the scene that Unity's scene file would hold, on a fresh engine.
 	public static void Start()
 	{
 		server = GameServer.Server.Start(Config.instance.GetString("apiUrl", ""));
 		Engine.Reset();
 		PersistenceCached.ClearCache();
 		ApiManager.NumPendingRequests = 0;
+		ScenarioFactory.baseAttacker = null;
 
 		GameObject app = new GameObject("App");
 		Prefab.NewComponent<Locale>("Locale", app.transform);

@@ -39,6 +39,20 @@ public class BaseTests
 	}
 
 	[Fact]
+	public void CraftsInProgressCompleteAfterARestart()
+	{
+		using (TestGame game = new TestGame())
+		{
+			game.Run(OpenArmy + "\nclick cftFootman/Train\nclick cftFootman/Train\nclick cftFootman/Upgrades\nframes 2\nclick cftUpFtmDmg/Train");
+			game.Restart();
+			game.Run("frames 3\nwait 60");
+			Assert.Equal(7, TestGame.Resource("Footman").availableCount);
+			Assert.Equal(0, TestGame.Resource("Footman").craftingCount);
+			Assert.Equal(1, TestGame.Resource("FootmanDamageUpgrade").availableCount);
+		}
+	}
+
+	[Fact]
 	public void HoldingTheButtonRepeatsUntilTheFirstFailure()
 	{
 		using (TestGame game = new TestGame())
@@ -92,7 +106,9 @@ public class BaseTests
 
 			game.Run("click cftUpFtmDmg/Train\nframes 1\nclick ArmyUpgradesDialog/Speedup\nframes 1");
 			Assert.Equal(1, TestGame.Resource("FootmanDamageUpgrade").availableCount);
-			Assert.Contains("Lock: [Lock]", game.Run("show"));
+			shown = game.Run("show");
+			Assert.Contains("Cost: \"75 Gold\"", shown);
+			Assert.Contains("Lock: [Lock]", shown);
 		}
 	}
 
@@ -120,7 +136,7 @@ public class BaseTests
 	{
 		using (TestGame game = new TestGame())
 		{
-			string shown = game.Run("frames 3\nclick GoldButton\nframes 1\nshow");
+			string shown = game.Run(OpenArmy + "\nclick GoldButton\nframes 1\nshow");
 			Assert.Contains("Description: \"Gold pays for troops and buildings.\"", shown);
 			Assert.Contains("Storage: \"Gold Stored: [0088CC]500/2000[-]\"", shown);
 			Assert.Contains("Source: [Ruby]\n    Destination: [Gold]\n    Exchange: \"Get 250 Gold for 5 Rubies\"", shown);
@@ -129,10 +145,12 @@ public class BaseTests
 			Assert.Equal(5, TestGame.Resource("RubyFree").availableCount);
 
 			game.Run("click ResourceDialogGold/Close\nframes 1");
+			Assert.Equal("ArmyDialog", UIDialogManager.instance.activeDialog.referenceName);
 			ButtonShowResourceDialog speedupButton = Host.FindClickable("SpeedupButton").GetComponent<ButtonShowResourceDialog>();
 			speedupButton.flipDirection = true;
 			shown = game.Run("click SpeedupButton\nframes 1\nshow");
 			Assert.DoesNotContain("Stored", shown);
+			Assert.Contains("Description: \"Speedups finish training and upgrades at once.\"", shown);
 			Assert.Contains("Source: [Speedup]\n    Destination: [Ruby]", shown);
 		}
 	}

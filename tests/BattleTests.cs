@@ -167,6 +167,34 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void LevelRisesAsFarAsTheLevelCurveGoes()
+	{
+		using (TestGame game = new TestGame())
+		{
+			TestGame.Resource("Xp").availableCount = 2000;
+			TestGame.Resource("Level").availableCount = 9;
+			game.Run("frames 3\nclick MapButton\nframes 2\nclick u1\nframes 2\ndrag Footman -8 0\nclick StartButton\nwait 60");
+			Assert.Equal(ScenarioState.SimulationOver, Scenario.activeScenario.state);
+			Assert.Equal(10, TestGame.Resource("Level").availableCount);
+		}
+	}
+
+	[Fact]
+	public void AttackDuringABattleWaitsForThePlayersBase()
+	{
+		using (TestGame game = new TestGame())
+		{
+			game.Run("frames 3\nclick MapButton\nframes 2\nclick u2\nframes 2\ndrag Footman -3 4");
+			string shown = game.Run("notify attacked {\"enemy_user\": {\"uid\": \"u7\", \"nickname\": \"Grim\"}, \"ownerId\": \"me\", \"enemyId\": \"u7\", \"scenarioName\": \"base\", \"replayId\": \"r1\"}\nwait 15\nclick Alert/Close\nframes 1\nshow");
+			Assert.DoesNotContain("RevengeButton", shown);
+			Assert.Equal("u2", Scenario.activeScenario.enemyUser.uid);
+
+			game.Run("click StartButton\nwait 20\nclick Continue\nframes 2\nclick RevengeButton\nframes 2");
+			Assert.Equal("u7", Scenario.activeScenario.enemyUser.uid);
+		}
+	}
+
+	[Fact]
 	public void RevengeAttacksTheAttackersBaseTheSameEveryTime()
 	{
 		using (TestGame game = new TestGame())

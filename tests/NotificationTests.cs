@@ -66,6 +66,10 @@ public class NotificationTests
 			Assert.Contains("Body: \"Grim attacked your base and took 80 gold, 40 wood and 5 metal!\"", shown);
 			Assert.Equal("u7", Scenario.activeScenario.enemyUser.uid);
 			Assert.Equal(3, Scenario.activeScenario.enemyUser.level);
+
+			shown = Notify(game, "click Alert/Close\nnotify attacked {\"ownerId\": \"me\", \"enemyId\": \"u8\", \"scenarioName\": \"base\", \"replayId\": \"r2\", \"goldStolen\": 10}");
+			Assert.Contains("Body: \"An enemy attacked your base and took 8 gold, 0 wood and 0 metal!\"", shown);
+			Assert.Equal("u7", Scenario.activeScenario.enemyUser.uid);
 		}
 	}
 
@@ -80,18 +84,13 @@ public class NotificationTests
 	}
 
 	[Fact]
-	public void SyncingShowsWhileRequestsArePendingAndSyncErrorsAreTold()
+	public void SyncingShowsWhileRequestsArePending()
 	{
 		using (TestGame game = new TestGame())
 		{
 			Assert.Contains("Syncing...", game.Run("frames 1\nshow"));
 			Assert.DoesNotContain("Syncing...", game.Run("frames 1\nshow"));
 			Assert.Contains("Syncing...", game.Run("wait 15\nshow"));
-			SyncingDialog.Hide();
-			Assert.DoesNotContain("Syncing...", game.Run("show"));
-
-			SyncingDialog.OnSyncError(null);
-			Assert.Contains("Body: \"The server could not be reached. Please try again later.\"", game.Run("frames 1\nshow"));
 		}
 	}
 }

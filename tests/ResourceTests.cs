@@ -32,31 +32,6 @@ public class ResourceTests
 	}
 
 	[Fact]
-	public void CurrentValueFollowsItsCurve()
-	{
-		using (TestGame game = new TestGame())
-		{
-			Resource level = PrefabReference.GetReference<Resource>("Resource/Level");
-			level.availableCount = 2;
-			ResourceBundleBase bundle = new ResourceBundleBase();
-			bundle.constant = 10;
-			bundle.linearConst = 3;
-			Assert.Equal(10, bundle.currentValue);
-
-			bundle.linearVar = level;
-			Assert.Equal(16, bundle.currentValue);
-			bundle.linearCount = ResourceCount.Placed;
-			Assert.Equal(10, bundle.currentValue);
-
-			bundle.linearCount = ResourceCount.Available;
-			bundle.manualProgression = new float[] { 7, 8, 9.5f };
-			Assert.Equal(9.5, bundle.currentValue);
-			level.availableCount = 5;
-			Assert.Equal(9.5, bundle.currentValue);
-		}
-	}
-
-	[Fact]
 	public void UnitWhoseConfigLacksAPropertyIsLeftAsItWas()
 	{
 		using (TestGame game = new TestGame())

@@ -98,12 +98,7 @@ public class StartTests
 	{
 		using (TestGame game = new TestGame())
 		{
-			game.Run("frames 3");
-			GameObject title = Prefab.NewGameObject("Title", null);
-			UILocalizedLabel localized = title.AddComponent<UILocalizedLabel>();
-			localized.targetLabel = title.AddComponent<UILabel>();
-			localized.localeReferenceName = "tutorialBringUpMap";
-			Assert.Contains("Title: \"Open the map to find an enemy.\"", game.Run("frames 1\nshow"));
+			Assert.Contains("Title: \"Map\"", game.Run("frames 3\nclick MapButton\nframes 2\nshow"));
 		}
 	}
 

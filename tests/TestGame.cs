@@ -20,6 +20,7 @@ public class TestGame : IDisposable
 	{
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 		PersistenceCached.ClearCache();
+		UserDataManager.instance.localUser = new UserData();
 		if (!newPlayer)
 		{
 			TutorialManager.savedState = TutorialState.TutorialFinished;

@@ -42,7 +42,7 @@ public class TutorialTests
 			Assert.True(TutorialManager.IsOnStep(TutorialState.Step5_UpgradeFootmen));
 			Assert.Equal(17, TestGame.Resource("Gold").availableCount - 500);
 
-			Assert.Contains("Message: \"You need", game.Run("click ArmyButton\nframes 2\nclick cftFootman/Train\nframes 1\nshow") + "Message: \"You need");
+			game.Run("click ArmyButton\nframes 2\nclick cftFootman/Train\nframes 1");
 			Assert.Equal(0, TestGame.Resource("Footman").craftingCount);
 			game.Run("click ArmyDialog/Close\nframes 1\n" + UpgradeFootmen);
 			Assert.True(TutorialManager.IsOnStep(TutorialState.Step6_UpgradeFarm));
@@ -51,6 +51,7 @@ public class TutorialTests
 
 			string shown = game.Run("click ArmyButton\nframes 2\nclick cftFootman/Train\nframes 2\nshow");
 			Assert.Contains("TutorialMessage: \"(Train 14 more troops.)\"", shown);
+			Assert.DoesNotContain("UpgradeClose", shown);
 			game.Run(Repeat("click cftFootman/Train", 14) + "frames 2\nclick ArmyDialog/Speedup\nwait 1.5");
 			Assert.True(TutorialManager.IsOnStep(TutorialState.Step8_ViewMap));
 
@@ -88,6 +89,32 @@ public class TutorialTests
 			Assert.Contains("TutorialMessage: \"Let's upgrade your farm so you can have a larger Army\"", game.Run("frames 5\nshow"));
 			game.Run(UpgradeFarm);
 			Assert.True(TutorialManager.IsOnStep(TutorialState.Step7_TrainUpgradedTroops));
+		}
+	}
+
+	[Fact]
+	public void RestartDuringTheLastStepEndsTheTutorialAfterTheAttack()
+	{
+		using (TestGame game = new TestGame(true))
+		{
+			TutorialManager.savedState = TutorialState.Step10_PnAndNicknamePrompt;
+			game.Run("frames 5\nclick MapButton\nframes 3\nclick u1\nframes 3\n" + DeployAll(5) + "frames 2\nclick StartButton\nwait 60\nclick Continue\nframes 3");
+			Assert.Contains("Title: \"Well done!\"", game.Run("show"));
+			Assert.Contains("Nickname: \"", game.Run("click TutorialEndDialog/Close\nframes 3\nshow"));
+			game.Run("click Submit\nframes 3");
+			Assert.True(TutorialManager.HasCompletedTutorial);
+		}
+	}
+
+	[Fact]
+	public void AttackThatCantLoadSaysTheServerCantBeReached()
+	{
+		using (TestGame game = new TestGame(true))
+		{
+			TutorialManager.savedState = TutorialState.Step8_ViewMap;
+			game.Run("frames 5\nclick MapButton\nframes 3");
+			Host.server.Stop();
+			Assert.Contains("Body: \"The server could not be reached. Please try again later.\"", game.Run("click u1\nframes 3\nshow"));
 		}
 	}
 

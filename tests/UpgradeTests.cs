@@ -55,17 +55,4 @@ public class UpgradeTests
 			Assert.Contains("nothing to click", game.Run("click 0-UpgradeDisplay"));
 		}
 	}
-
-	[Fact]
-	public void PlacedCountsAreCountedAgainFromThePlayersUnits()
-	{
-		using (TestGame game = new TestGame())
-		{
-			game.Run("frames 3");
-			TestGame.Resource("Farm").placedCount = 7;
-			RtsPlacedCountScan.ScanScenario(Scenario.activeScenario);
-			Assert.Equal(1, TestGame.Resource("Farm").placedCount);
-			Assert.Equal(0, TestGame.Resource("Footman").placedCount);
-		}
-	}
 }

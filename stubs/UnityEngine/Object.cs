@@ -98,9 +98,4 @@ namespace UnityEngine
 	public class HideInInspector : Attribute
 	{
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute
-	{
-	}
 }

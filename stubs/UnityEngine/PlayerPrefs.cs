@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		static string _path = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.json";
+		static string _path = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") != null ? Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") : "playerprefs.json";
 		static Dictionary<string, string> data;
 
 		public static string path

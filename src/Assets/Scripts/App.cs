@@ -40,6 +40,16 @@ public class App : MonoBehaviour
 		}
 
 		Debug.Log("Config loaded");
+		// what the saved game holds as crafting is queued again
+		CraftList army = PrefabReference.GetReference<CraftList>("Crafts/Lists/Army");
+		PrefabReference.GetReference<CraftQueue>("Crafts/Queues/Units").QueueSavedCrafts(army);
+		foreach (Craft craft in army.crafts)
+		{
+			if (craft.UpgradeList != null)
+			{
+				PrefabReference.GetReference<CraftQueue>("Crafts/Queues/Forge").QueueSavedCrafts(craft.UpgradeList);
+			}
+		}
 		ScenarioFactory.LoadPlayerBase();
 		if (!TutorialManager.HasCompletedTutorial)
 		{

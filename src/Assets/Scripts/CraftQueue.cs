@@ -52,6 +52,19 @@ public class CraftQueue : MonoBehaviour
 		}
 	}
 
+	// queues again, already paid, what the saved game holds as crafting of these crafts' outputs
+	public void QueueSavedCrafts(CraftList craftList)
+	{
+		foreach (Craft craft in craftList.crafts)
+		{
+			for (double count = craft.outputs[0].resource.craftingCount; count > 0; count -= craft.outputs[0].currentValue)
+			{
+				craft.craftQueue = this;
+				AddCraft(craft);
+			}
+		}
+	}
+
 	// finishes every queued craft at once
 	public void CompleteAll()
 	{

@@ -5,21 +5,14 @@ public class RtsUnitSkin : MonoBehaviour
 {
 	public RtsUnit unit;
 
-	[HideInInspector]
-	public int skinLevel;
-
 	// the upgrade may complete once its generator has run
 	public bool AttemptUpgradeCompletion()
 	{
 		return unit.isUpgrading && unit.upgradeComponent.generator.generatorEvent.elapsedCount >= 1;
 	}
 
+	// no art here: the skin has nothing to change
 	public void UpdateUpgradeSkins()
 	{
-		skinLevel = 0;
-		foreach (UnitUpgrade upgrade in unit.unitProperties.upgrades)
-		{
-			skinLevel += unit.upgradeComponent.GetCurrentUpgradeLevel(upgrade.upgradeType);
-		}
 	}
 }

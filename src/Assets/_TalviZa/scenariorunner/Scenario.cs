@@ -174,9 +174,11 @@ public class Scenario : MonoBehaviour
 			{
 				loot.resource.availableCountCapped += loot.constant;
 			}
-			// the player levels up with the xp that the level curve asks
+			// the player levels up with the xp that the level curve asks, as far as the curve goes
 			Resource level = PrefabReference.GetReference<Resource>("Resource/Level");
-			while (PrefabReference.GetReference<Resource>("Resource/Xp").availableCount >= PrefabReference.GetReference<ResourceComplex>("Resource/CalcNextLevelXp").availableCount)
+			ResourceComplex nextLevelXp = PrefabReference.GetReference<ResourceComplex>("Resource/CalcNextLevelXp");
+			while (level.availableCount < nextLevelXp.resourcesAdditive[0].manualProgression.Length
+				&& PrefabReference.GetReference<Resource>("Resource/Xp").availableCount >= nextLevelXp.availableCount)
 			{
 				level.availableCount += 1;
 			}

@@ -4,6 +4,9 @@ using System.Collections.Generic;
 
 public static class ScenarioFactory
 {
+	// an attacker of the player's base whose revenge the base hasn't offered yet
+	public static UserData baseAttacker;
+
 	static Scenario NewScenario(string name)
 	{
 		Transform root = RegisteredGameobjects.GetGameObjectByName(RegisteredGameObjectNames.ScenarioRootTransform).transform;
@@ -29,8 +32,20 @@ public static class ScenarioFactory
 		}
 
 		scenario.currentCommonUI.ShowBottomUIButtons();
+		if (baseAttacker != null)
+		{
+			ShowRevengeButton(scenario);
+		}
 		scenario.state = ScenarioState.BattlePrep;
 		return scenario;
+	}
+
+	// the player's base offers revenge on its attacker
+	public static void ShowRevengeButton(Scenario playerBase)
+	{
+		playerBase.enemyUser = baseAttacker;
+		baseAttacker = null;
+		Rendering.Show(playerBase.GetComponentInChildren<RevengeBattleButton>().transform);
 	}
 
 	// a battle against an enemy's base, loading from the server

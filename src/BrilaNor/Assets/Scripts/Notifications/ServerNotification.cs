@@ -35,18 +35,17 @@ public class ServerNotification
 	static void TellBaseAttacked(BaseAttackedNotification attacked)
 	{
 		BattleResult result = attacked.GetBattleResult();
-		UIDialogManager.instance.ShowAlert("Your Base Was Attacked!", attacked.enemyUser.nickname + " attacked your base and took "
-			+ System.Math.Floor(result.goldStolen) + " gold, " + System.Math.Floor(result.woodStolen) + " wood and "
+		UIDialogManager.instance.ShowAlert("Your Base Was Attacked!", (attacked.enemyUser != null ? attacked.enemyUser.nickname : "An enemy")
+			+ " attacked your base and took " + System.Math.Floor(result.goldStolen) + " gold, " + System.Math.Floor(result.woodStolen) + " wood and "
 			+ System.Math.Floor(result.metalStolen) + " metal!");
 		attacked.Destroy();
 
-		if (Scenario.activeScenario != null)
+		if (attacked.enemyUser != null)
 		{
-			Scenario.activeScenario.enemyUser = attacked.enemyUser;
-			RevengeBattleButton revengeButton = Scenario.activeScenario.GetComponentInChildren<RevengeBattleButton>();
-			if (revengeButton != null)
+			ScenarioFactory.baseAttacker = attacked.enemyUser;
+			if (Scenario.activeScenario != null && !Scenario.activeScenario.playerIsAttacking)
 			{
-				Rendering.Show(revengeButton.transform);
+				ScenarioFactory.ShowRevengeButton(Scenario.activeScenario);
 			}
 		}
 	}

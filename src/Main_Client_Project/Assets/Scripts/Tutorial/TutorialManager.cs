@@ -64,11 +64,13 @@ public class TutorialManager : MonoBehaviour
 		}
 	}
 
-	// resumes the tutorial at the step reached, in the scenario shown
+	// resumes the tutorial at the step reached, in the scenario shown; steps 9 and 10 start in the
+	// attack on the enemy, which a restart can't rebuild, so the attack begins again from the map
 	public void StartTutorial()
 	{
 		scenario = Scenario.activeScenario;
-		SetState(savedState);
+		bool inTheAttack = savedState == TutorialState.Step9_AttackPlayer || savedState == TutorialState.Step10_PnAndNicknamePrompt;
+		SetState(inTheAttack ? TutorialState.Step8_ViewMap : savedState);
 	}
 
 	public void SetState(TutorialState state)

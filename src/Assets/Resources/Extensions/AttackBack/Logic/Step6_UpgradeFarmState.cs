@@ -45,6 +45,8 @@ public class Step6_UpgradeFarmState : TutorialStateBase
             Prefab.Destroy(highlightFarmUpgradeSpeedupArrowUI.gameObject);
 
         scenario.currentCommonUI.upgradeDisplayManager.Close();
+        scenario.currentCommonUI.upgradeDisplayManager.Cleanup();
+        Rendering.Hide(scenario.currentCommonUI.upgradeDisplayManager.transform);
     }
 
     public override void Execute()

@@ -102,7 +102,7 @@ public class AntiPlacementIndicator : MonoBehaviour
     }
 
 
-    protected void ScanScenario()
+    private void ScanScenario()
     {
         int unitsLockedIn = scenario.GetLivingArmedUnitCount(UnitTeam.Computer);
         if (_unitsLastScan == unitsLockedIn && !scenarioNeedsScan)

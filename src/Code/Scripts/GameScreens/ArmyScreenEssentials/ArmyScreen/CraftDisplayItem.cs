@@ -29,19 +29,19 @@ public class CraftDisplayItem : MonoBehaviour
 		{
 			ResourceBase output = craft.outputs[0].resource;
 			countLabel.text = output.getDisplayValue() + (output.craftingCount > 0 ? " (+" + output.getDisplayValue(output.craftingCount) + ")" : string.Empty);
+			// what the next craft costs
+			string cost = string.Empty;
+			foreach (ResourceBundle input in craft.inputs)
+			{
+				cost += (cost.Length > 0 ? ", " : string.Empty) + input.resource.getDisplayValue(input.currentValue) + " " + input.resource.resourceName;
+			}
+			costLabel.text = cost;
 		}
 	}
 
 	public virtual void Initialize()
 	{
 		nameLabel.text = craft.outputs[0].resource.resourceName;
-		string cost = string.Empty;
-		foreach (ResourceBundle input in craft.inputs)
-		{
-			cost += (cost.Length > 0 ? ", " : string.Empty) + input.resource.getDisplayValue(input.currentValue) + " " + input.resource.resourceName;
-		}
-		costLabel.text = cost;
-
 		craftButton.craft = craft;
 		craftButton.craftQueue = craftQueue;
 		if (infoButton != null)

@@ -30,11 +30,12 @@ public class BaseTests
 			Assert.Equal(1, footman.craftingCount);
 			Assert.Equal(5, footman.availableCount);
 			Assert.Contains("Message: \"Training 1 Footman\"", game.Run("show"));
-			game.Run("wait 19");
+			game.Run("click ArmyDialog/Close\nclick MapButton\nframes 2\nclick u1\nwait 19");
 			Assert.Equal(1, footman.craftingCount);
-			game.Run("wait 1");
+			string shown = game.Run("wait 1\nshow");
 			Assert.Equal(0, footman.craftingCount);
 			Assert.Equal(6, footman.availableCount);
+			Assert.Contains("Footman: \"Footman: 6\"", shown);
 		}
 	}
 

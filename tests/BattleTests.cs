@@ -97,6 +97,9 @@ public class BattleTests
 			Assert.Contains("Footman: \"Footman: 4\"", game.Run("show"));
 			Assert.Equal(1, TestGame.Resource("Footman").placedCount);
 			Assert.Equal(4, scenario.allUnits.Count);
+
+			game.Restart();
+			Assert.Contains("Footman: \"Footman: 5\"", game.Run("frames 3\nclick MapButton\nframes 2\nclick u1\nframes 2\nshow"));
 		}
 	}
 

@@ -54,6 +54,12 @@ public class NotificationTests
 			Assert.Contains("Title: \"War Lost!\"\n    Body: \"You lost the war with Ann.\nThe shame you feel is immense.\"", shown);
 			game.Run("click Alert/Close\nframes 1");
 			Assert.Equal(500, TestGame.Resource("Metal").availableCount);
+
+			// a reward over the capacity takes nothing from what is already past it
+			TestGame.Resource("Metal").availableCount = 550;
+			Notify(game, "notify warover {\"enemyName\": \"Cy\", \"didWin\": 1, \"metalReward\": 50}");
+			game.Run("click WarWonDialog/Close\nframes 1");
+			Assert.Equal(550, TestGame.Resource("Metal").availableCount);
 		}
 	}
 

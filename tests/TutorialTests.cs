@@ -52,7 +52,7 @@ public class TutorialTests
 			string shown = game.Run("click ArmyButton\nframes 2\nclick cftFootman/Train\nframes 2\nshow");
 			Assert.Contains("TutorialMessage: \"(Train 14 more troops.)\"", shown);
 			Assert.DoesNotContain("UpgradeClose", shown);
-			game.Run(Repeat("click cftFootman/Train", 14) + "frames 2\nclick ArmyDialog/Speedup\nwait 1.5");
+			game.Run(Repeat("click cftFootman/Train", 15) + "frames 2\nclick NeedMoreResourcesDialog/Close\nframes 1\nclick ArmyDialog/Speedup\nwait 1.5");
 			Assert.True(TutorialManager.IsOnStep(TutorialState.Step8_ViewMap));
 
 			game.Run("click MapButton\nframes 3\nclick u1\nframes 3");
@@ -86,7 +86,9 @@ public class TutorialTests
 			game.Run(AttackBack + "\n" + UpgradeFootmen);
 			Assert.True(TutorialManager.IsOnStep(TutorialState.Step6_UpgradeFarm));
 			game.Restart();
-			Assert.Contains("TutorialMessage: \"Let's upgrade your farm so you can have a larger Army\"", game.Run("frames 5\nshow"));
+			string shown = game.Run("frames 5\nshow");
+			Assert.Contains("TutorialMessage: \"Let's upgrade your farm so you can have a larger Army\"", shown);
+			Assert.DoesNotContain("MapButton", shown);
 			game.Run(UpgradeFarm);
 			Assert.True(TutorialManager.IsOnStep(TutorialState.Step7_TrainUpgradedTroops));
 		}

@@ -36,7 +36,12 @@ public class UpgradeTests
 			game.Restart();
 			game.Run("frames 3");
 			Assert.Equal(20, FoodProduced);
+			TestGame.Resource("Level").availableCount = 2;
 			Assert.Contains("Level: \"Level 2\"", game.Run("click Farm\nframes 1\nshow"));
+
+			// with its panel closed
+			game.Run("click 0-UpgradeDisplay\nframes 1\nclick UpgradeClose\nwait 90");
+			Assert.Equal(25, FoodProduced);
 		}
 	}
 

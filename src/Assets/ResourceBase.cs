@@ -38,14 +38,14 @@ public class ResourceBase : MonoBehaviour
 		get { return availableCount + craftingCount; }
 	}
 
-	// setting it never passes the capacity
+	// setting it never passes the capacity, nor takes away what is already past it
 	public double availableCountCapped
 	{
 		get { return availableCount; }
 		set
 		{
 			double capacity = resourceCap.currentValue;
-			availableCount = capacity > 0 ? Math.Min(value, capacity) : value;
+			availableCount = capacity > 0 ? Math.Min(value, Math.Max(capacity, availableCount)) : value;
 		}
 	}
 

@@ -21,6 +21,16 @@ public class UnitUpgradeComponent : MonoBehaviour
 		}
 	}
 
+	// the upgrade completes once its time is up; while its unit's panel is open, the panel completes it and shows the new level
+	void Update()
+	{
+		if (unit.scenario.selectedUnit != unit && unit.currentSkin.AttemptUpgradeCompletion())
+		{
+			unit.OnUpgradeComplete();
+			unit.currentSkin.UpdateUpgradeSkins();
+		}
+	}
+
 	// the food produced grows by linearIncrease for each level the upgrade has reached
 	public void ApplyFoodProduction(UnitUpgrade upgrade)
 	{

@@ -17,6 +17,15 @@ public class RtsUnitSourceManager : MonoBehaviour
 		instance = this;
 	}
 
+	// training may complete while the bar shows
+	void Update()
+	{
+		if (_isShown)
+		{
+			Refresh();
+		}
+	}
+
 	public void Show()
 	{
 		_isShown = true;

@@ -30,6 +30,8 @@ public static class ScenarioFactory
 		{
 			scenario.AddUnit(start.unit, UnitTeam.Player, start.tile);
 		}
+		// every troop is home, also one that was placed in a battle the game stopped in
+		RtsPlacedCountScan.ScanScenario(scenario);
 
 		scenario.currentCommonUI.ShowBottomUIButtons();
 		if (baseAttacker != null)

@@ -29,6 +29,11 @@ public class Step6_UpgradeFarmState : TutorialStateBase
 
         HighlightFarm();
 
+        // as step 5 leaves them, also after a restart
+        Rendering.Hide(scenario.currentCommonUI.buildingsButton.transform);
+        Rendering.Hide(scenario.currentCommonUI.mapButton.transform);
+        Rendering.Hide(scenario.currentCommonUI.optionsButton.transform);
+
         isUpgradeFarmButtonHighlighted = false;
     }
 

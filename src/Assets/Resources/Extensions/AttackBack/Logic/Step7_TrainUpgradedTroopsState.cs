@@ -4,6 +4,7 @@ public class Step7_TrainUpgradedTroopsState : TutorialStateBase
 {
     private bool armyDialogOpened;
     private bool armyDialogButtonShown;
+    private UIDialog openedArmyDialog;
 
     // villa elements
     private TutorialArrow armyButtonArrowUI;
@@ -127,6 +128,7 @@ public class Step7_TrainUpgradedTroopsState : TutorialStateBase
         if (UIDialogManager.instance.IsShowingDialog && UIDialogManager.instance.activeDialog.referenceName == "ArmyDialog")
         {
             armyDialogOpened = true;
+            openedArmyDialog = UIDialogManager.instance.activeDialog;
             DisableArmyDialogButtons();
         }
     }
@@ -196,7 +198,7 @@ public class Step7_TrainUpgradedTroopsState : TutorialStateBase
         {
             if (armyDialogOpened)
             {
-                return UIDialogManager.instance.activeDialog;
+                return openedArmyDialog;
             }
             return null;
         }

@@ -65,6 +65,14 @@ public class BaseTests
 			Assert.Equal(2, Count(game.log.ToString(), "Sound: ui_button_up"));
 			Assert.Equal(1, Count(game.log.ToString(), "Sound: ui_button_down"));
 			Assert.Equal("NeedMoreResourcesDialog", UIDialogManager.instance.activeDialog.referenceName);
+
+			// the click that follows the release of a hold that repeated crafts nothing; the next click does
+			game.Run("click NeedMoreResourcesDialog/Close\nframes 1");
+			TestGame.Resource("Gold").availableCount = 500;
+			game.Run("press cftFootman/Train 1\nclick cftFootman/Train");
+			Assert.Equal(Count(game.log.ToString(), "Sound: ui_button_up"), TestGame.Resource("Footman").craftingCount);
+			game.Run("click cftFootman/Train");
+			Assert.Equal(Count(game.log.ToString(), "Sound: ui_button_up") + 1, TestGame.Resource("Footman").craftingCount);
 		}
 	}
 

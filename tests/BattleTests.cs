@@ -163,7 +163,12 @@ public class BattleTests
 	{
 		using (TestGame game = new TestGame())
 		{
-			game.Run("frames 3\nclick MapButton\nframes 2\nclick u1\nframes 2\n" + DeployFive + "\nclick StartButton\nframes 1\nclick Farm\nwait 12");
+			game.Run("frames 3\nclick MapButton\nframes 2\nclick u1\nframes 2\n" + DeployFive + "\nclick StartButton\nframes 1\nclick Farm");
+			// a tower can't go to the rally point: it shoots what is in its range
+			Scenario.activeScenario.AddUnit(PrefabReference.GetReference<RtsUnit>("RtsUnit/ArcherTower"), UnitTeam.Player, new Vector2(-3, 5));
+			game.Run("wait 2");
+			Assert.True(Unit(UnitType.ArcherTower).hitPoints < 200);
+			game.Run("wait 10");
 			Assert.False(Unit(UnitType.Farm).isAlive);
 			Assert.True(Unit(UnitType.Castle).hitPoints == 500);
 		}

@@ -42,6 +42,15 @@ public class UpgradeTests
 			// with its panel closed
 			game.Run("click 0-UpgradeDisplay\nframes 1\nclick UpgradeClose\nwait 90");
 			Assert.Equal(25, FoodProduced);
+
+			// a run started again while the last one still ticks takes its whole time, once
+			ResourceGenerator generator = new ResourceGenerator();
+			generator.Run(1);
+			generator.Run(1);
+			game.Run("wait 0.9");
+			Assert.Equal(0, generator.generatorEvent.elapsedCount);
+			game.Run("wait 0.2");
+			Assert.Equal(1, generator.generatorEvent.elapsedCount);
 		}
 	}
 

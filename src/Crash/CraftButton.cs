@@ -28,12 +28,12 @@ public class CraftButton : MonoBehaviour
 		if(isPressed)
 		{
 			_isPressingDown = true;
+			_clickCanceled = false;
 			pressDownTime = Time.realtimeSinceStartup;
 		}
 		else
 		{
 			_isPressingDown = false;
-			_clickCanceled = false;
 		}
 	}
 
@@ -81,6 +81,7 @@ public class CraftButton : MonoBehaviour
 
 		if(_clickCanceled)
 		{
+			_clickCanceled = false;
 			return;
 		}
 

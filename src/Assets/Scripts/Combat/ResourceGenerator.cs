@@ -7,11 +7,17 @@ public class ResourceGenerator
 	public GeneratorEvent generatorEvent = new GeneratorEvent();
 	public double timeRemaining;
 
+	bool _isTicking;
+
 	public void Run(double duration)
 	{
 		generatorEvent.elapsedCount = 0;
 		timeRemaining = duration;
-		CoroutineManager.Spawn(Tick());
+		if (!_isTicking)
+		{
+			_isTicking = true;
+			CoroutineManager.Spawn(Tick());
+		}
 	}
 
 	IEnumerator Tick()
@@ -21,6 +27,7 @@ public class ResourceGenerator
 			yield return null;
 			timeRemaining -= Time.deltaTime;
 		}
+		_isTicking = false;
 		generatorEvent.elapsedCount++;
 	}
 

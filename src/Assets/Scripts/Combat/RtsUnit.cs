@@ -140,7 +140,7 @@ public class RtsUnit : MonoBehaviour
 	// the rally point's unit first, else the nearest enemy; units that can't move only shoot what is in range
 	RtsUnit FindTarget()
 	{
-		if (unitTeam == UnitTeam.Player && scenario.rallyTarget != null)
+		if (unitTeam == UnitTeam.Player && scenario.rallyTarget != null && (unitProperties.movementSpeed > 0 || DistanceTo(scenario.rallyTarget) <= range))
 		{
 			return scenario.rallyTarget;
 		}

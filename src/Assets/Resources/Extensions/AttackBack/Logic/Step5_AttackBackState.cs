@@ -59,6 +59,8 @@ public class Step4_AttackBackState : TutorialStateBase
     {
         Debug.Log("Exit Step5_AttackBackState");
 
+        scenario.OnScenarioStateChange -= OnScenarioStateChange;
+
         StatsManager.OnTutorialFinishedAttackBack();
 
         RemoveAntiPlacementArea();
@@ -178,8 +180,6 @@ public class Step4_AttackBackState : TutorialStateBase
         tutorialManager.ShowTutorialMessage(Locale.GetString("tutorialPlaceTroops"), true);
 
         HighlightTroopDropArea();
-
-        scenario.OnScenarioStateChange += OnScenarioStateChange;
     }
 
     private void OnScenarioStateChange()

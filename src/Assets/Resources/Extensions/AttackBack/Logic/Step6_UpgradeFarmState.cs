@@ -46,6 +46,9 @@ public class Step6_UpgradeFarmState : TutorialStateBase
         if (highlightFarmArrowUI != null)
             Prefab.Destroy(highlightFarmArrowUI.gameObject);
 
+        if (highlightFarmUpgradeArrowUI != null)
+            Prefab.Destroy(highlightFarmUpgradeArrowUI.gameObject);
+
         if (highlightFarmUpgradeSpeedupArrowUI != null)
             Prefab.Destroy(highlightFarmUpgradeSpeedupArrowUI.gameObject);
 

@@ -127,7 +127,7 @@ public class Step10_PnAndNicknamePromptState : TutorialStateBase
     {
         hasAwardedResources = true;
 
-        UIDialogManager.instance.ShowDialog("TutorialEndDialog", ShowDialogMode.QueueIfDialogOpen);
+        tutorialEndDialog = UIDialogManager.instance.ShowDialog("TutorialEndDialog", ShowDialogMode.QueueIfDialogOpen);
 
         // reset/award starting resources
         UnitType[] unitTypes = (UnitType[])System.Enum.GetValues(typeof(UnitType));

@@ -36,7 +36,7 @@ public class ResourceDeltaNotification : ServerNotification {
         if(pathAndAmount.Length != 2) { return false; }
 
         resourceReferencePath = pathAndAmount[0];
-        delta = double.Parse(pathAndAmount[1]);
+        if(!double.TryParse(pathAndAmount[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out delta)) { return false; }
 
         // get reference to the resource
         resource = PrefabReference.GetReference<Resource>("Resource/" + resourceReferencePath);

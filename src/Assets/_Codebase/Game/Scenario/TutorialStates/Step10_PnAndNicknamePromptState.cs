@@ -16,7 +16,7 @@ public class Step10_PnAndNicknamePromptState : TutorialStateBase
 
     public override void Enter()
     {
-        Debug.Log("Enter Step10_ViewBaseState");
+        Debug.Log("Enter Step10_PnAndNicknamePromptState");
 
         tutorialManager.HideTutorialMessage();
     }

@@ -54,7 +54,7 @@ public class Step8_ViewMapState : TutorialStateBase
 	 */
 	private void OnScenarioStateChanged()
 	{
-		UnityEngine.Debug.Log("Step8::SceanrioStateChagned -- " + scenario.state);
+		UnityEngine.Debug.Log("Step8::ScenarioStateChanged -- " + scenario.state);
 
 		switch (scenario.state)
 		{

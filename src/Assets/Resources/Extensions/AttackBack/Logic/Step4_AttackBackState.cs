@@ -29,7 +29,7 @@ public class Step4_AttackBackState : TutorialStateBase
 
     public override void Enter()
     {
-        Debug.Log("Enter Step5_AttackBackState");
+        Debug.Log("Enter Step4_AttackBackState");
 
         // init stats flags
         deployedFirstTroopStatSent = false;
@@ -57,7 +57,7 @@ public class Step4_AttackBackState : TutorialStateBase
 
     public override void Exit()
     {
-        Debug.Log("Exit Step5_AttackBackState");
+        Debug.Log("Exit Step4_AttackBackState");
 
         scenario.OnScenarioStateChange -= OnScenarioStateChange;
 

@@ -55,9 +55,9 @@ public class CraftButton : MonoBehaviour
 		if(isPressingLongEnough && repeatTimeIsElapsed)
 		{
 			lastRepeatTime = Time.realtimeSinceStartup;
-			bool didCraftOnMobile  = AttemptStartCraft();
+			bool didCraft  = AttemptStartCraft();
 			_clickCanceled = true;
-			if(didCraftOnMobile)
+			if(didCraft)
 			{
 				AudioHelper.Play("ui_button_up");
 			}

@@ -8,7 +8,7 @@ public class App : MonoBehaviour
 	public static bool developmentMode = Config.instance.GetString("developmentMode", "false") == "true";
 
 	// the platform the game runs as; its lower case keys the config's iap lists
-	public string Platfom
+	public string Platform
 	{
 		get { return Config.instance.GetString("platform", "Standalone"); }
 	}

@@ -130,13 +130,13 @@ public class GameConfigFactory
         ResourceComplex foodProduced = PrefabReference.GetReference<ResourceComplex>("Resource/FoodProduced");
         CraftList craftListArmy = PrefabReference.GetReference<CraftList>("Crafts/Lists/Army");
         CraftList craftListStructures = PrefabReference.GetReference<CraftList>("Crafts/Lists/Structures");
-        UnitList udfUnitList = PrefabReference.GetReference<UnitList>("UnitLists/DefensiveUnits");
-		UnitList udfOffenseList = PrefabReference.GetReference<UnitList>("UnitLists/OffensiveUnits");
+        UnitList defensiveUnitList = PrefabReference.GetReference<UnitList>("UnitLists/DefensiveUnits");
+		UnitList offensiveUnitList = PrefabReference.GetReference<UnitList>("UnitLists/OffensiveUnits");
 
-        var clArmy = new List<Craft>();
-        var clStructures = new List<Craft>();
-        var udfUnits = new List<RtsUnit>();
-		var udfOffense = new List<RtsUnit>();
+        var armyCrafts = new List<Craft>();
+        var structureCrafts = new List<Craft>();
+        var defensiveUnits = new List<RtsUnit>();
+		var offensiveUnits = new List<RtsUnit>();
        
         foreach (KeyValuePair<string, object> entry in combat)
         {
@@ -184,19 +184,19 @@ public class GameConfigFactory
 
                     if (inArmyCraftList && craft != null)
                     {
-                        clArmy.Add(craft);
+                        armyCrafts.Add(craft);
                     }
                     if (inStructuresCraftList && craft != null)
                     {
-                        clStructures.Add(craft);
+                        structureCrafts.Add(craft);
                     }
                     if (inUnitDefenseList)
                     {
-                        udfUnits.Add(prefab);
+                        defensiveUnits.Add(prefab);
                     }
 					if (inUnitOffenseList)
 					{
-						udfOffense.Add(prefab);
+						offensiveUnits.Add(prefab);
 					}
                 }
 
@@ -454,10 +454,10 @@ public class GameConfigFactory
             }
         }
 
-        craftListArmy.crafts = clArmy.ToArray();
-        craftListStructures.crafts = clStructures.ToArray();
-        udfUnitList.unitList = udfUnits.ToArray();
-		udfOffenseList.unitList = udfOffense.ToArray();
+        craftListArmy.crafts = armyCrafts.ToArray();
+        craftListStructures.crafts = structureCrafts.ToArray();
+        defensiveUnitList.unitList = defensiveUnits.ToArray();
+		offensiveUnitList.unitList = offensiveUnits.ToArray();
 
         return true;
     }
@@ -512,7 +512,7 @@ public class GameConfigFactory
             string unitId = upgradeConfig["unit"].ToString();
             string statType = upgradeConfig["statType"].ToString();
 
-            // look up the unit attributd in the upgrades
+            // look up the unit attribute in the upgrades
             RtsUnit prefab = PrefabReference.GetReference<RtsUnit>("RtsUnit/" + unitId);
             if (prefab == null)
             {
@@ -781,13 +781,13 @@ public class GameConfigFactory
      * 
      * This function resets all the game state resource counts,
      * in preparation for marshalling new count values into place, 
-     * roadkilled by game state snapshot loading.
+     * followed by game state snapshot loading.
      */
     public static void ResetStartingResourceValues()
     {
         // reset queue timers
-        CraftQueue armyQueue = PrefabReference.GetReference<CraftQueue>("Crafts/Queues/Forge");
-        armyQueue.currentTimeRemaining = 0;
+        CraftQueue forgeQueue = PrefabReference.GetReference<CraftQueue>("Crafts/Queues/Forge");
+        forgeQueue.currentTimeRemaining = 0;
 
         // reset basic resources
         string[] hardResources = new string[]
@@ -1053,7 +1053,7 @@ public class GameConfigFactory
     /**
      * LoadIAPs
      * 
-     * THis function adds IAP information to the IAPs object
+     * This function adds IAP information to the IAPs object
      */
     public static bool LoadIAPs(Dictionary<string, object> dict)
     {
@@ -1080,7 +1080,7 @@ public class GameConfigFactory
       
         IAPItemInfoList iapList = PrefabReference.GetReference<IAPItemInfoList>("Crafts/Lists/IAPs");
         
-        string currentPlatformKey = App.instance.Platfom.ToLower();
+        string currentPlatformKey = App.instance.Platform.ToLower();
         var itemInfos = new List<IAPItemInfo>();
        
         if(allPlatformSkus.ContainsKey(currentPlatformKey))

@@ -10,7 +10,7 @@ public class UserData
 	
 	public int level = 0;
 	
-#region 서버 동기화 
+#region Server sync
 	
 	public double attackableAt;
 	

@@ -17,7 +17,7 @@ public abstract class PlatformPurchaseDriver
 		{
 			if (_instance == null)
 			{
-				_instance = ForPlatform(App.instance.Platfom);
+				_instance = ForPlatform(App.instance.Platform);
 				_instance.OnPurchaseSuccess += OnItemPurchased;
 				_instance.OnPurchaseFail += OnItemPurchaseFailed;
 			}

@@ -8,7 +8,7 @@ public class BattleResult {
 	public double metalStolen;
 	public double goldEnemyAwarded;
 	public double woodEnemyAwarded;
-	public double metalEnemyAwarded;			// This to remove delta between stolend resources and awarded ones
+	public double metalEnemyAwarded;			// This to remove delta between stolen resources and awarded ones
 
 	public BattleResult() {
 	}

@@ -27,8 +27,8 @@ public class RevengeBattleButton : MonoBehaviour
 	}
 	
 	private void ShowRevengeScenario() {
-		UIMovablePanel newScnarioPanel = this._revengeScenario.GetComponent<UIMovablePanel>();
-		newScnarioPanel.ForceHideAllPanels();
-		newScnarioPanel.Show();
+		UIMovablePanel newScenarioPanel = this._revengeScenario.GetComponent<UIMovablePanel>();
+		newScenarioPanel.ForceHideAllPanels();
+		newScenarioPanel.Show();
 	}
 }

@@ -41,7 +41,6 @@ public class Step4_AttackBackState : TutorialStateBase
         rallyPointSet = false;
         startButtonShown = false;
         isAttackOver = false;
-        isScenarioLoaded = false;
         totalTroopsToDeploy = remainingUnitsToDeploy;
 
         // destroy current highlights and anti areas

@@ -202,7 +202,7 @@ public class Step5_UpgradeFootmenState : TutorialStateBase
         get
         {
             Resource footmanDamageResource = PrefabReference.GetReference<Resource>("Resource/FootmanDamageUpgrade");
-            return ((footmanDamageResource.availableCount) > 0);
+            return footmanDamageResource.availableCount > 0;
         }
     }
 }

@@ -67,7 +67,7 @@ public class Step7_TrainUpgradedTroopsState : TutorialStateBase
         if (!armyDialogButtonShown)
         {
             armyDialogButtonShown = true;
-            HiglightArmyDialogButton();
+            HighlightArmyDialogButton();
         }
 
         if (armyDialogOpened)
@@ -90,7 +90,7 @@ public class Step7_TrainUpgradedTroopsState : TutorialStateBase
             }
             else
             {
-                DestroyFootmainTrainButtonHighlight();
+                DestroyFootmanTrainButtonHighlight();
 
                 if (speedupArrowUI == null)
                 {
@@ -170,9 +170,7 @@ public class Step7_TrainUpgradedTroopsState : TutorialStateBase
     {
         get
         {
-            int foodAvailable = totalFoodSupply;
-            int trainedFootmen = totalFootmen;
-            return foodAvailable - trainedFootmen;
+            return totalFoodSupply - totalFootmen;
         }
     }
 
@@ -212,7 +210,7 @@ public class Step7_TrainUpgradedTroopsState : TutorialStateBase
         }
     }
 
-    private void HiglightArmyDialogButton()
+    private void HighlightArmyDialogButton()
     {
         scenario.currentCommonUI.ShowBottomUIButtons();
         Rendering.Hide(scenario.currentCommonUI.buildingsButton.transform);
@@ -226,11 +224,11 @@ public class Step7_TrainUpgradedTroopsState : TutorialStateBase
 
     private void HighlightFootmanTrainButton()
     {
-        DestroyFootmainTrainButtonHighlight();
+        DestroyFootmanTrainButtonHighlight();
         footmanTrainArrowUI = PrefabReference.GetInstance<TutorialArrow>("Tutorial/FootmanTrainButtonHighlight", tutorialManager.uiRootTransform);
     }
 
-    private void DestroyFootmainTrainButtonHighlight()
+    private void DestroyFootmanTrainButtonHighlight()
     {
         if (footmanTrainArrowUI != null)
         {

@@ -7,12 +7,12 @@ public delegate void ApiResponseReceivedHandler(ApiResponse resp);
 public class ApiManager
 {
     public static event ApiRequestSentHandler OnApiRequestSent;
-    public static event ApiResponseReceivedHandler OnApiRequestReceived;
+    public static event ApiResponseReceivedHandler OnApiResponseReceived;
 
     //Number of AP requests currently awaiting responses
     public static int NumPendingRequests = 0;
     
-    // The time at which the last request was sent or receieved
+    // The time at which the last request was sent or received
     // Used in timeouts on the client
     public static double TimeOfLastServerReply;
     public static double TimeOfLastServerRequest;
@@ -38,8 +38,8 @@ public class ApiManager
     {
         NumPendingRequests--;
         
-        if (OnApiRequestReceived != null)
-            OnApiRequestReceived(resp);
+        if (OnApiResponseReceived != null)
+            OnApiResponseReceived(resp);
 
         if(resp != null && resp.error != ApiError.Timeout)
             TimeOfLastServerReply = Time.realtimeSinceStartup;

@@ -9,14 +9,14 @@ public class SyncingDialog : MonoBehaviour
 	{
 		_instance = this;
 		ApiManager.OnApiRequestSent += OnApiRequestSent;
-		ApiManager.OnApiRequestReceived += OnApiRequestReceived;
+		ApiManager.OnApiResponseReceived += OnApiResponseReceived;
 		Rendering.Hide(transform);
 	}
 
 	void OnDestroy()
 	{
 		ApiManager.OnApiRequestSent -= OnApiRequestSent;
-		ApiManager.OnApiRequestReceived -= OnApiRequestReceived;
+		ApiManager.OnApiResponseReceived -= OnApiResponseReceived;
 	}
 
 	void OnApiRequestSent(ApiRequest request)
@@ -24,7 +24,7 @@ public class SyncingDialog : MonoBehaviour
 		Rendering.Show(transform);
 	}
 
-	void OnApiRequestReceived(ApiResponse response)
+	void OnApiResponseReceived(ApiResponse response)
 	{
 		if (ApiManager.NumPendingRequests <= 0)
 		{

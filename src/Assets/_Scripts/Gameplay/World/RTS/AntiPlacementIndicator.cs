@@ -71,13 +71,9 @@ public class AntiPlacementIndicator : MonoBehaviour
     /// </returns>
     private bool CanPlaceAtPosition(float x, float y)
     {
-        bool canBuild = true;
-
         placementTestUnit.tileCoordinates = new Vector2(x, y);
 
-        canBuild = placementTestUnit.IsOverValidPosition();
-
-        return (canBuild);
+        return placementTestUnit.IsOverValidPosition();
     }
 
 

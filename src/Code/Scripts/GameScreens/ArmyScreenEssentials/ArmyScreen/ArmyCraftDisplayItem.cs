@@ -48,7 +48,7 @@ public class ArmyCraftDisplayItem : CraftDisplayItem
 	{
 		base.Initialize();
 
-		// Intialize components
+		// Initialize components
 		upgradeButton.craft = craft;
 		upgradeButton.craftQueue = craftQueue;
 		upgradeButton.Initialize();

@@ -55,7 +55,7 @@ public class CraftButton : MonoBehaviour
 		if(isPressingLongEnough && repeatTimeIsElapsed)
 		{
 			lastRepeatTime = Time.realtimeSinceStartup;
-			bool didCraft  = AttemptStartCraft();
+			bool didCraft = AttemptStartCraft();
 			_clickCanceled = true;
 			if(didCraft)
 			{
